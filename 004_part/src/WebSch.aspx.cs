@@ -1,0 +1,184 @@
+using System;
+using System.ComponentModel;
+using System.Data;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Data.SqlClient;
+
+public partial class WebSch : System.Web.UI.Page
+{
+	protected Infragistics.WebUI.WebSchedule.WebScheduleInfo WebScheduleInfo1;
+	protected Infragistics.WebUI.Data.WebScheduleGenericDataProvider WebScheduleGenericDataProvider1;
+	protected Infragistics.WebUI.Data.WebScheduleGenericDataProvider WebScheduleGenericDataProvider2;
+	protected System.Web.UI.WebControls.Button Button1;
+	protected Infragistics.WebUI.WebSchedule.WebMonthView WebMonthView1;
+	protected System.Web.UI.HtmlControls.HtmlForm form1;
+
+	private BrabeRel.Global globalCore = new BrabeRel.Global();
+	private BrabeRel.Opportunity OpCore = new BrabeRel.Opportunity();
+	private BrabeRel.Reason reasonCore = new BrabeRel.Reason();
+	private BrabeRel.Presentation PresCore = new BrabeRel.Presentation();
+	private BrabeRel.User UserCore = new BrabeRel.User();
+	private BrabeRel.Lead LeadCore = new BrabeRel.Lead();
+	private BrabeRel.CallCenter CCCore = new BrabeRel.CallCenter();
+	private BrabeRel.ZipCode ZipCore = new BrabeRel.ZipCode();
+	private BrabeRel.Event eventCore = new BrabeRel.Event();
+	DataSet ds = null;
+
+	protected void Page_Load(object sender, EventArgs e)
+	{		
+	}
+
+	/// <summary>
+	/// Builds one row for the "Appointments" table, so the element order must match the column
+	/// order added in ShowSchedule. The start time is converted to UTC because the column is
+	/// StartDateTimeUtc.
+	/// </summary>
+	protected object[] CreateAppointment(int id, DateTime startDateTime, int appointmentDuration, string appName, string location, string appDescription, bool allDayEvent)
+	{
+		return new object[]
+		{
+			id,            // ID
+			startDateTime.ToUniversalTime(), // StartDateTimeUtc
+			appointmentDuration, // Duration
+			appName,       // Activity Subject
+			allDayEvent,   // AllDayEvent
+			location,	   // Location
+			appDescription,// ActivityDescription
+			1,             // Status is busy 
+			false,        // Do not Enable Reminders
+			1,             // Show time as free
+			1,             // Importance is "Medium"
+			Guid.NewGuid().ToString(),// Unique VarianceId
+			"", // RecurPattern
+				null,	// RecurrenceID
+				null,	// OriginalStartDate
+				"1" // ResourceKey
+		};
+	}
+
+	/// <summary>
+	/// Takes the key from the last row's ID and adds one. This assumes Session["ds"] has been set
+	/// by ShowSchedule, the table is non-empty, and the last row holds the largest ID. If
+	/// Session["ds"] is null, this throws before any key is assigned.
+	/// </summary>
+	protected void WebScheduleInfo1_ActivityAdding(object sender, Infragistics.WebUI.WebSchedule.CancelableActivityEventArgs e)
+	{
+		DataSet oDS = Session["ds"] as System.Data.DataSet;
+		int rowCount = (int)oDS.Tables["Appointments"].Rows.Count;
+		// The last row is the sample event with ID 1, because it is added after the callbacks. New
+		// activities therefore get key 2, whatever the callback IDs are.
+		object	Id = oDS.Tables["Appointments"].Rows[rowCount - 1][0];
+		int intId = (int)Id;
+		e.Activity.DataKey = intId + 1;
+	}
+
+	/// <summary>
+	/// A random key can collide with an existing ID, because nothing checks for duplicates.
+	/// </summary>
+	protected void WebScheduleInfo1_VarianceAdding(object sender, Infragistics.WebUI.WebSchedule.CancelableActivityEventArgs e)
+	{
+        // this section is required only for recurrence appointments
+		e.Activity.DataKey = new Random().Next();
+	}
+
+	protected void WebScheduleInfo1_ActivityAdded(object sender, Infragistics.WebUI.WebSchedule.ActivityEventArgs e)
+	{
+	}		
+	/// <summary>
+	/// Returns an empty table when no DataSet comes back, so callers can loop over Rows without a
+	/// null check. The same table is also kept in ViewState.
+	/// </summary>
+	public DataTable FillCloserappoinments(string LeadID,string CloserID)
+	{
+				globalCore.result="";
+				globalCore.dsglobal=null;
+				// Cleared first so a failed lookup does not leave the previous call's table in
+				// ViewState.
+				ViewState["tblAppoinments"] = null;
+				globalCore.result = OpCore.GetCloserAppoinments(CloserID,LeadID, out globalCore.dsglobal);
+				if (globalCore.dsglobal != null)
+				{
+					ViewState["tblAppoinments"] = globalCore.dsglobal.Tables["tblAppoinments"];
+					return globalCore.dsglobal.Tables["tblAppoinments"];
+				}
+				else
+				{
+					return new DataTable();
+				}
+
+	}
+
+	protected void Button1_Click(object sender, EventArgs e)
+	{
+		ShowSchedule();
+	}
+
+	private void ShowSchedule()
+	{
+			 ds = new DataSet("GenericDataProviderSample");
+
+		// Create the appointments table
+		DataTable table1 = new DataTable("Appointments");
+		table1.Columns.Add("ID", typeof(Int32));
+		table1.Columns.Add("StartDateTimeUtc", typeof(DateTime));
+		table1.Columns.Add("Duration", typeof(Int32));
+		table1.Columns.Add("Subject", typeof(string));
+		table1.Columns.Add("AllDayEvent", typeof(bool));
+		table1.Columns.Add("Location", typeof(string));
+		table1.Columns.Add("ActivityDescription", typeof(string));
+		table1.Columns.Add("Status", typeof(Int32));
+		table1.Columns.Add("EnableReminders", typeof(bool));
+		table1.Columns.Add("ShowTimeAs", typeof(Int32));
+		table1.Columns.Add("Importance", typeof(Int32));
+		table1.Columns.Add("VarianceID", typeof(string));		
+		table1.Columns.Add("RecurrencePattern", typeof(string)); //This column contains XML for a calendar recurrence
+		// The following columns are required if the RecurrencePattern column has data
+		table1.Columns.Add("RecurrenceID", typeof(Int32));
+		table1.Columns.Add("OriginalStartDateTimeUtc", typeof(DateTime));
+		table1.Columns.Add("ResourceKey", typeof(string));
+
+		DataTable tbla = new DataTable();
+		// The lead and closer IDs are fixed, so every click loads the same closer's callbacks.
+		tbla = FillCloserappoinments("102465", "demo_closer");
+		foreach (DataRow r in tbla.Rows)
+		{
+			DateTime dt = Convert.ToDateTime(r["CallbackOn"]);
+			string strcb = dt.ToShortDateString();
+			// Joins the callback's date part with the lead-zone time text. For example, 3/14/2016
+			// plus "2:30 PM" gives "3/14/2016 2:30 PM". Both the formatting and the parsing use
+			// the current culture. If the time text is empty or not a valid time,
+			// Convert.ToDateTime throws.
+			string strct = strcb + " " + r["TimeByLeadZone"].ToString().Trim();
+			DateTime dtnewtime = Convert.ToDateTime(strct);
+			table1.Rows.Add(CreateAppointment(Convert.ToInt32(r["ID"].ToString()), dtnewtime, 30, r["Lead"].ToString(), "", "", false));
+		}
+		// Add appointments to the table
+		// row to be displayed in the month view
+		table1.Rows.Add(CreateAppointment(1,DateTime.Today.AddHours(9), 60 * 60, "Sales Expo", "NYC", "Description", false));
+
+		DataTable table2;
+		table2 = new DataTable("Resources");
+		table2.Columns.Add("ID", typeof(Int32));
+		table2.Columns.Add("ResourceName", typeof(string));
+		table2.Columns.Add("ResourceDescription", typeof(string));
+		table2.Columns.Add("EmailAddress", typeof(string));
+
+		// Add resources to the table
+		table2.Rows.Add(new object[] { 1, "demo_closer", "Demo Resource", "unassigned@unassigned" });
+		ds.Tables.Add(table1);
+		ds.Tables.Add(table2);
+		Session["ds"] = ds;
+
+		// Activities, resources and variances all come from the one session DataSet.
+		// ActivityAdding reads the same Session["ds"].
+		WebScheduleGenericDataProvider1.ActivityDataSource = Session["ds"];
+		WebScheduleGenericDataProvider1.ResourceDataSource = Session["ds"];
+		WebScheduleGenericDataProvider1.VarianceDataSource= Session["ds"];
+	}
+
+
+}
