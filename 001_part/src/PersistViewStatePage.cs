@@ -30,6 +30,7 @@ public class PersistViewStatePage : System.Web.UI.Page
 
                 Literal l = new Literal();
                 l.Text = "<div><input type=\"hidden\" name=\"__DATABASE_VIEWSTATE\" value=\"" + guid + "\" /></div>";
+                this.Form.Controls.Add(l);
             }
             return this._PageStatePersister;
         }

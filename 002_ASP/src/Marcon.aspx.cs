@@ -64,7 +64,7 @@ public partial class Marcon : System.Web.UI.Page
     {
         globalCore.result = "";
         float aTimeOut = 0;
-        globalCore.result = CCCore.GetCRMTimeOut(ref aTimeOut);
+        globalCore.result = CCCore.GetCRMTimeOut(out aTimeOut);
         return aTimeOut;
     }
 
@@ -107,14 +107,14 @@ public partial class Marcon : System.Web.UI.Page
     protected void GetCCNews(string UserId)
     {
         globalCore.result = "";
-        globalCore.result = CCCore.GetNews(GetUserCallCentre(UserId), ref CCNews);
+        globalCore.result = CCCore.GetNews(GetUserCallCentre(UserId), out CCNews);
     }
 
     protected string GetUserNotes(string UserId)
     {
         globalCore.result = "";
         string UserNote = null;
-        globalCore.result = UserCore.GetUserNote(UserId, ref UserNote);
+        globalCore.result = UserCore.GetUserNote(UserId, out UserNote);
         return UserNote;
     }
 
@@ -122,7 +122,7 @@ public partial class Marcon : System.Web.UI.Page
     {
         globalCore.result = "";
         string FullName = null;
-        globalCore.result = UserCore.GetUserFullName(UserId, ref FullName);
+        globalCore.result = UserCore.GetUserFullName(UserId, out FullName);
         return FullName;
     }
 
@@ -130,7 +130,7 @@ public partial class Marcon : System.Web.UI.Page
     {
         globalCore.result = "";
         string UserTimeZone = null;
-        globalCore.result = UserCore.GetUserTimeZone(UserId, ref UserTimeZone);
+        globalCore.result = UserCore.GetUserTimeZone(UserId, out UserTimeZone);
         return UserTimeZone;
     }
 
@@ -138,7 +138,7 @@ public partial class Marcon : System.Web.UI.Page
     {
         globalCore.result = "";
         string UserZip = null;
-        globalCore.result = UserCore.GetUserZip(UserId, ref UserZip);
+        globalCore.result = UserCore.GetUserZip(UserId, out UserZip);
         return UserZip;
     }
 
@@ -146,7 +146,7 @@ public partial class Marcon : System.Web.UI.Page
     {
         globalCore.result = "";
         string UserCCId = null;
-        globalCore.result = UserCore.GetUserCallCenter(UserId, ref UserCCId);
+        globalCore.result = UserCore.GetUserCallCenter(UserId, out UserCCId);
         return UserCCId;
     }
 
@@ -154,7 +154,7 @@ public partial class Marcon : System.Web.UI.Page
     {
         globalCore.result = "";
         bool IsUserCloser = false;
-        globalCore.result = UserCore.IsCloser(UserId, ref IsUserCloser);
+        globalCore.result = UserCore.IsCloser(UserId, out IsUserCloser);
         return IsUserCloser;
     }
 
@@ -162,7 +162,7 @@ public partial class Marcon : System.Web.UI.Page
     {
         globalCore.result = "";
         string TeamName = null;
-        globalCore.result = UserCore.GetUserTeam(UserId, ref TeamName);
+        globalCore.result = UserCore.GetUserTeam(UserId, out TeamName);
         return TeamName;
     }
 
@@ -171,7 +171,7 @@ public partial class Marcon : System.Web.UI.Page
     {
         globalCore.result = "";
         int Total = 0;
-        globalCore.result = oppCore.GetTotalOps(UserId, ref Total);
+        globalCore.result = oppCore.GetTotalOps(UserId, out Total);
         return Total;
     }
 
@@ -179,7 +179,7 @@ public partial class Marcon : System.Web.UI.Page
     {
         globalCore.result = "";
         int Total = 0;
-        globalCore.result = oppCore.GetTotalCallBacks(UserId, CallBackDate, ref Total);
+        globalCore.result = oppCore.GetTotalCallBacks(UserId, CallBackDate, out Total);
         return Total;
     }
 
@@ -190,11 +190,11 @@ public partial class Marcon : System.Web.UI.Page
         ViewState["tblOpp"] = null;
         if (IsUserCloser(Session["UserId"] == null ? "" : Session["UserId"].ToString()))
         {
-            globalCore.result = oppCore.SelectOpportunitiesByGroup(Session["UserId"] == null ? "" : Session["UserId"].ToString(), "Closer", ref globalCore.dsglobal);
+            globalCore.result = oppCore.SelectOpportunitiesByGroup(Session["UserId"] == null ? "" : Session["UserId"].ToString(), "Closer", out globalCore.dsglobal);
         }
         else
         {
-            globalCore.result = oppCore.SelectOpportunitiesByGroup(Session["UserId"] == null ? "" : Session["UserId"].ToString(), "", ref globalCore.dsglobal);
+            globalCore.result = oppCore.SelectOpportunitiesByGroup(Session["UserId"] == null ? "" : Session["UserId"].ToString(), "", out globalCore.dsglobal);
         }
         if (globalCore.dsglobal != null)
         {
@@ -215,12 +215,12 @@ public partial class Marcon : System.Web.UI.Page
         // get from opp
         if (IsUserCloser(Session["UserId"] == null ? "" : Session["UserId"].ToString()))
         {
-            globalCore.result = oppCore.SelectCallBacksByUsernGroup(Session["UserId"] == null ? "" : Session["UserId"].ToString(), "Closer", CallBackDate, ref globalCore.dsglobal);
+            globalCore.result = oppCore.SelectCallBacksByUsernGroup(Session["UserId"] == null ? "" : Session["UserId"].ToString(), "Closer", CallBackDate, out globalCore.dsglobal);
         }
         else
         {
 
-            globalCore.result = oppCore.SelectCallBacksByUsernGroup(Session["UserId"] == null ? "" : Session["UserId"].ToString(), "", CallBackDate, ref globalCore.dsglobal);
+            globalCore.result = oppCore.SelectCallBacksByUsernGroup(Session["UserId"] == null ? "" : Session["UserId"].ToString(), "", CallBackDate, out globalCore.dsglobal);
         }
        
         if (globalCore.dsglobal != null)
@@ -243,12 +243,12 @@ public partial class Marcon : System.Web.UI.Page
         // get from opp
         if (IsUserCloser(Session["UserId"] == null ? "" : Session["UserId"].ToString()))
         {
-            globalCore.result = oppCore.SelectCallBacksByUsernGroupNcallback(Session["UserId"] == null ? "" : Session["UserId"].ToString(), "Closer", "", ref globalCore.dsglobal);
+            globalCore.result = oppCore.SelectCallBacksByUsernGroupNcallback(Session["UserId"] == null ? "" : Session["UserId"].ToString(), "Closer", "", out globalCore.dsglobal);
         }
         else
         {
 
-            globalCore.result = oppCore.SelectCallBacksByUsernGroupNcallback(Session["UserId"] == null ? "" : Session["UserId"].ToString(), "", "", ref globalCore.dsglobal);
+            globalCore.result = oppCore.SelectCallBacksByUsernGroupNcallback(Session["UserId"] == null ? "" : Session["UserId"].ToString(), "", "", out globalCore.dsglobal);
         }
 
         if (globalCore.dsglobal != null)
@@ -367,14 +367,14 @@ public partial class Marcon : System.Web.UI.Page
     {
         globalCore.result = "";
         globalCore.retint = 0 ;
-        globalCore.result = UserCore.UpdateNotes(Session["UserId"] == null ? "" : Session["UserId"].ToString(), txtUserNotes.Text.Replace("'", "''"), ref globalCore.retint);
+        globalCore.result = UserCore.UpdateNotes(Session["UserId"] == null ? "" : Session["UserId"].ToString(), txtUserNotes.Text.Replace("'", "''"), out globalCore.retint);
         GetCCNews(Session["UserId"] == null ? "" : Session["UserId"].ToString());
         FillMyUserStats(Session["UserId"] == null ? "" : Session["UserId"].ToString());
         FillTeamStatusChart(GetUserTeamID(Session["UserId"] == null ? "" : Session["UserId"].ToString()));
     }
     protected void txtUserNotes_TextChanged(object sender, EventArgs e)
     {
-        UserCore.UpdateNotes(Session["UserId"] == null ? "" : Session["UserId"].ToString(), txtUserNotes.Text.Replace("'", "''"), ref globalCore.retint);
+        UserCore.UpdateNotes(Session["UserId"] == null ? "" : Session["UserId"].ToString(), txtUserNotes.Text.Replace("'", "''"), out globalCore.retint);
     }
     protected void btnLogout_Click(object sender, EventArgs e)
     {
@@ -389,7 +389,7 @@ public partial class Marcon : System.Web.UI.Page
         globalCore.result = "";
         globalCore.dsglobal = null;
         ViewState["tblTeamStats"] = null;
-        globalCore.result = oppCore.GetTeamStatsByUserID(TeamID, ref globalCore.dsglobal);
+        globalCore.result = oppCore.GetTeamStatsByUserID(TeamID, out globalCore.dsglobal);
         if (globalCore.dsglobal != null)
         {
             ViewState["tblTeamStats"] = globalCore.dsglobal.Tables["tblTeamStats"];
@@ -411,7 +411,7 @@ public partial class Marcon : System.Web.UI.Page
         ViewState["tblMyStats"] = null;
         bool IsCloser;
         IsCloser = IsUserCloser(UserID);
-        globalCore.result = oppCore.GetStatsByUserID(UserID,IsCloser, ref globalCore.dsglobal);
+        globalCore.result = oppCore.GetStatsByUserID(UserID,IsCloser, out globalCore.dsglobal);
         if (globalCore.dsglobal != null)
         {
             ViewState["tblMyStats"] = globalCore.dsglobal.Tables["tblMyStats"];
@@ -430,7 +430,7 @@ public partial class Marcon : System.Web.UI.Page
     {
         int TeamId = 0;
         globalCore.result = "";
-        globalCore.result = UserCore.GetUserTeamID(UserId, ref TeamId);
+        globalCore.result = UserCore.GetUserTeamID(UserId, out TeamId);
         return TeamId;
     }
 
@@ -438,7 +438,7 @@ public partial class Marcon : System.Web.UI.Page
     {
         string DispositionDescription = null;
         globalCore.result = "";
-        globalCore.result = oppCore.GetDispositionlabelByID(DispositionID, ref DispositionDescription);
+        globalCore.result = oppCore.GetDispositionlabelByID(DispositionID, out DispositionDescription);
         return DispositionDescription;
 
     }
@@ -447,7 +447,7 @@ public partial class Marcon : System.Web.UI.Page
     {
         int GroupId = 0;
         globalCore.result = "";
-        globalCore.result = UserCore.GetUserGroupId(UserID, ref GroupId);
+        globalCore.result = UserCore.GetUserGroupId(UserID, out GroupId);
         return GroupId;
     }
 
@@ -569,7 +569,7 @@ public partial class Marcon : System.Web.UI.Page
     {
         globalCore.result = "";
         float UTC = 0;
-        globalCore.result = ZipCore.GetUTC(ZipCode, ref UTC);
+        globalCore.result = ZipCore.GetUTC(ZipCode, out UTC);
         return UTC;
     }
 
@@ -577,7 +577,7 @@ public partial class Marcon : System.Web.UI.Page
     {
         globalCore.result = "";
         string DST = null;
-        globalCore.result = ZipCore.GetDST(ZipCode, ref DST);
+        globalCore.result = ZipCore.GetDST(ZipCode, out DST);
         return DST;
     }
 
@@ -605,7 +605,7 @@ public partial class Marcon : System.Web.UI.Page
     {
         globalCore.result = "";
         string DSTON = null;
-        globalCore.result = CCCore.GetCRMDSTOn(ref DSTON);
+        globalCore.result = CCCore.GetCRMDSTOn(out DSTON);
         return int.Parse(DSTON);
     }
 
@@ -613,7 +613,7 @@ public partial class Marcon : System.Web.UI.Page
     {
         globalCore.result = "";
         string DSTOFF = null;
-        globalCore.result = CCCore.GetCRMDSTOff(ref DSTOFF);
+        globalCore.result = CCCore.GetCRMDSTOff(out DSTOFF);
         return int.Parse(DSTOFF);
     }
     protected string GetDTimeUTCtoDTimebyZip(string DTValue, string zip)

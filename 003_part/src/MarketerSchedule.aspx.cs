@@ -162,7 +162,7 @@ public class MarketerSchedule : System.Web.UI.Page
         globalCore.result = "";
         globalCore.dsglobal = null;
         ViewState["tblAppoinments"] = null;
-        globalCore.result = OpCore.GetMarketerAppoinments(Session["UserID"].ToString(), LeadID, ref globalCore.dsglobal);
+        globalCore.result = OpCore.GetMarketerAppoinments(Session["UserID"].ToString(), LeadID, out globalCore.dsglobal);
         if (globalCore.dsglobal !=null)
         {
             ViewState["tblAppoinments"] = globalCore.dsglobal.Tables["tblAppoinments"];
@@ -194,7 +194,7 @@ public class MarketerSchedule : System.Web.UI.Page
     {
         globalCore.result = "";
         int LeadId = 0;
-        globalCore.result = OpCore.GetLeadId(OppID, ref LeadId);
+        globalCore.result = OpCore.GetLeadId(OppID, out LeadId);
         return LeadId;
     }
     

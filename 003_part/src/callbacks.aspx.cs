@@ -82,7 +82,7 @@ public class callbacks : System.Web.UI.Page
     {
         globalCore.result = "";
         string zip = null;
-        globalCore.result = UserCore.GetUserZip(UserId, ref zip);
+        globalCore.result = UserCore.GetUserZip(UserId, out zip);
         return zip;
     }
 
@@ -91,7 +91,7 @@ public class callbacks : System.Web.UI.Page
         globalCore.result = "";
         int totals = 0;
         
-        globalCore.result = oppCore.GetTotalOps(UserId, ref totals);
+        globalCore.result = oppCore.GetTotalOps(UserId, out totals);
         
         return totals;
     }
@@ -102,7 +102,7 @@ public class callbacks : System.Web.UI.Page
     {
         globalCore.result = "";
         bool closer = false;
-        globalCore.result = UserCore.IsCloser(UserId, ref closer);
+        globalCore.result = UserCore.IsCloser(UserId, out closer);
         return closer;
     }
     #endregion
@@ -176,7 +176,7 @@ public class callbacks : System.Web.UI.Page
     {
         globalCore.result = "";
         string fullName = null;
-        globalCore.result = UserCore.GetUserFullName(UserId, ref fullName);
+        globalCore.result = UserCore.GetUserFullName(UserId, out fullName);
         return fullName;
     }
 
@@ -184,7 +184,7 @@ public class callbacks : System.Web.UI.Page
     {
         globalCore.result = "";
         string callCentrename = null;
-        globalCore.result = UserCore.GetUserCallCenter(UserId, ref callCentrename);
+        globalCore.result = UserCore.GetUserCallCenter(UserId, out callCentrename);
         return callCentrename;
     }
 
@@ -192,7 +192,7 @@ public class callbacks : System.Web.UI.Page
     {
         globalCore.result = "";
         int teamID = 0;
-        globalCore.result = UserCore.GetUserTeamID(UserId, ref teamID);
+        globalCore.result = UserCore.GetUserTeamID(UserId, out teamID);
         return teamID;
     }
 
@@ -200,7 +200,7 @@ public class callbacks : System.Web.UI.Page
     {
         globalCore.result = "";
         string Timezone = null;
-        globalCore.result = UserCore.GetUserTimeZone(UserId, ref Timezone);
+        globalCore.result = UserCore.GetUserTimeZone(UserId, out Timezone);
         return Timezone;
     }
 
@@ -208,7 +208,7 @@ public class callbacks : System.Web.UI.Page
     {
         globalCore.result = "";
         string teamName = null;
-        globalCore.result = UserCore.GetUserTeam(UserId, ref teamName);
+        globalCore.result = UserCore.GetUserTeam(UserId, out teamName);
         return teamName;
 
     }
@@ -220,10 +220,10 @@ public class callbacks : System.Web.UI.Page
 
         if (IsUserCloser(Session["UserId"].ToString()))
         {
-            globalCore.result = oppCore.SelectCallBacksByUsernGroupNcallback(Session["UserId"].ToString(),"Closer",string.Empty,ref globalCore.dsglobal);
+            globalCore.result = oppCore.SelectCallBacksByUsernGroupNcallback(Session["UserId"].ToString(),"Closer",string.Empty, out globalCore.dsglobal);
         }else
         {
-            globalCore.result = oppCore.SelectCallBacksByUsernGroupNcallback(Session["UserId"].ToString(), string.Empty, string.Empty, ref globalCore.dsglobal);
+            globalCore.result = oppCore.SelectCallBacksByUsernGroupNcallback(Session["UserId"].ToString(), string.Empty, string.Empty, out globalCore.dsglobal);
         }
         
         if (globalCore.dsglobal != null)
@@ -260,7 +260,7 @@ public class callbacks : System.Web.UI.Page
     {
         globalCore.result = "";
         float UTC = 0;
-        globalCore.result = ZipCore.GetUTC(ZipCode, ref UTC);
+        globalCore.result = ZipCore.GetUTC(ZipCode, out UTC);
         return UTC;
     }
 
@@ -268,7 +268,7 @@ public class callbacks : System.Web.UI.Page
     {
         globalCore.result = "";
         string DST = null;
-        globalCore.result = ZipCore.GetDST(ZipCode, ref DST);
+        globalCore.result = ZipCore.GetDST(ZipCode, out DST);
         return DST;
     }
 
@@ -298,21 +298,21 @@ public class callbacks : System.Web.UI.Page
     {
         globalCore.result = "";
         string dstOn = null;
-        globalCore.result = CCCore.GetCRMDSTOn(ref dstOn);
+        globalCore.result = CCCore.GetCRMDSTOn(out dstOn);
         return int.Parse(dstOn);
     }
 
     protected void GetTeamNews(string UserId)
     {
         globalCore.result = "";
-        globalCore.result = CCCore.GetTeamNews(Convert.ToString(this.GetUserTeamID(UserId)), ref TeamNews);
+        globalCore.result = CCCore.GetTeamNews(Convert.ToString(this.GetUserTeamID(UserId)), out TeamNews);
     }
 
     protected int GetDSTOff()
     {
         globalCore.result = "";
         string dstOff = null;
-        globalCore.result = CCCore.GetCRMDSTOff(ref dstOff);
+        globalCore.result = CCCore.GetCRMDSTOff(out dstOff);
         return int.Parse(dstOff);
     }
 

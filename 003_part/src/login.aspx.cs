@@ -74,21 +74,21 @@ public class login : System.Web.UI.Page
         
         globalCore.result = "";
         bool isAuthenticated = false;
-        globalCore.result = userCore.AuthenticateUser(Username, Password, ref isAuthenticated);
+        globalCore.result = userCore.AuthenticateUser(Username, Password, out isAuthenticated);
         return isAuthenticated;
     }
     
     protected int GetUserGroupId(string Username) {
         globalCore.result = "";
         int GroupID = 0;
-        globalCore.result = userCore.GetUserGroupId(Username, ref GroupID);
+        globalCore.result = userCore.GetUserGroupId(Username, out GroupID);
         return GroupID;
     }
     
     protected bool IsUserActive(string Username) {
         globalCore.result = "";
         bool isActive = false;
-        globalCore.result = userCore.IsActiveUser(Username, ref isActive);
+        globalCore.result = userCore.IsActiveUser(Username, out isActive);
         return isActive;
     }
     

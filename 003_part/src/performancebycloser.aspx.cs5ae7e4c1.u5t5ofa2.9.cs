@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using BrabeRel;
 using System.Data.SqlClient;
 using System.Web.UI.DataVisualization.Charting;
-using System.Web.DataVisualization;
 
 public partial class PerformanceByCloser : System.Web.UI.Page
 {
@@ -47,7 +46,7 @@ public partial class PerformanceByCloser : System.Web.UI.Page
         // This clears "tblDispositionSummary", while the table is stored under
         // "tblCloserDispSummary".
         ViewState["tblDispositionSummary"] = null;
-        globalCore.result = OpCore.GetCloserOpportunityDispSummary(UserID, ref globalCore.dsglobal);
+        globalCore.result = OpCore.GetCloserOpportunityDispSummary(UserID, out globalCore.dsglobal);
 
         if (globalCore.dsglobal != null)
         {
@@ -62,7 +61,7 @@ public partial class PerformanceByCloser : System.Web.UI.Page
         globalCore.result = "";
         globalCore.dsglobal = null;
         ViewState["tblPerformance"] = null;
-        globalCore.result = OpCore.GetAllOppByCloser(UserID, ref globalCore.dsglobal);
+        globalCore.result = OpCore.GetAllOppByCloser(UserID, out globalCore.dsglobal);
 
         if (globalCore.dsglobal != null)
         {
@@ -79,7 +78,7 @@ public partial class PerformanceByCloser : System.Web.UI.Page
 
     protected void btnLogout_Click(object sender, EventArgs e)
     {
-        BrabeRel.UsersOnLine user = new BrabeRel.UsersOnLine();
+        UsersOnLine user = new UsersOnLine();
         // The user is marked offline before the session id is cleared and the browser is sent to
         // the login page.
         user.DeActivateUser(Session["UserName"].ToString());

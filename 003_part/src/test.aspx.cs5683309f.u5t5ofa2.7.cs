@@ -7,7 +7,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using System.Web.UI.DataVisualization.Charting;
-using System.Web.DataVisualization;
 
 public partial class test : System.Web.UI.Page
 {

@@ -117,7 +117,7 @@ public partial class WebSch : System.Web.UI.Page
         globalCore.result = "";
         globalCore.dsglobal = null;
         ViewState["tblAppoinments"] = null;
-        globalCore.result = OpCore.GetCloserAppoinments(CloserID, LeadID, ref globalCore.dsglobal);
+        globalCore.result = OpCore.GetCloserAppoinments(CloserID, LeadID, out globalCore.dsglobal);
 
         if (globalCore.dsglobal != null)
         {
@@ -131,7 +131,7 @@ public partial class WebSch : System.Web.UI.Page
         globalCore.result = "";
         globalCore.dsglobal = null;
         ViewState["tblAppoinments"] = null;
-        globalCore.result = OpCore.GetMarketerAppoinments(MarketerID , LeadID, ref globalCore.dsglobal);
+        globalCore.result = OpCore.GetMarketerAppoinments(MarketerID , LeadID, out globalCore.dsglobal);
 
         if (globalCore.dsglobal != null)
         {

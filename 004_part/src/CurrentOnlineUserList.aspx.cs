@@ -20,7 +20,7 @@ public partial class CurrentOnlineUserList : System.Web.UI.Page
     /// </summary>
     protected void Page_Load(object sender, EventArgs e)
     {
-        BrabeRel.UsersOnLine userOnLine = new BrabeRel.UsersOnLine();
+        UsersOnLine userOnLine = new UsersOnLine();
         userOnLine.UsersOnlineList(ref gvUserList);
 
     }
@@ -30,12 +30,12 @@ public partial class CurrentOnlineUserList : System.Web.UI.Page
     /// </summary>
     protected void RafreshGridData(object sender, EventArgs e)
     {
-        BrabeRel.UsersOnLine userOnLine = new BrabeRel.UsersOnLine();
+        UsersOnLine userOnLine = new UsersOnLine();
         userOnLine.UsersOnlineList(ref gvUserList);
     }
     protected void SortGridData(object sender, EventArgs e)
     {
-        BrabeRel.UsersOnLine userOnLine = new BrabeRel.UsersOnLine();
+        UsersOnLine userOnLine = new UsersOnLine();
         userOnLine.UsersOnlineList(ref gvUserList);
     }
 }

@@ -13,7 +13,6 @@ namespace ASP {
     using System.Web.UI.WebControls.WebParts;
     using System.Data.SqlClient;
     using System.Web.UI.DataVisualization.Charting;
-    using AjaxControlToolkit;
     using Infragistics.WebUI.Data;
 
     [global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
@@ -52,7 +51,6 @@ namespace ASP {
     using System.Web.UI.WebControls.WebParts;
     using System.Data.SqlClient;
     using System.Web.UI.DataVisualization.Charting;
-    using AjaxControlToolkit;
     using Infragistics.WebUI.Data;
 
     [global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
