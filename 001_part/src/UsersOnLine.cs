@@ -105,7 +105,6 @@ public class UsersOnLine
                       "  ,null                         " +
                        "  ,null                        " +
                       "  ,null                         " +
-                      "  ,null                         " +
                       "  ,null)                        ";
 
 

@@ -15,7 +15,7 @@ class Executor : IDisposable
     public volatile bool Cancelled;
     static Dictionary<string, string> schemaNames = new(StringComparer.OrdinalIgnoreCase);
 
-    public Executor(string cs) { this.cs = cs; Open(); }
+    public Executor(string cs) { this.cs = new NpgsqlConnectionStringBuilder(cs) { CommandTimeout = 0 }.ToString(); Open(); }
 
     void Open()
     {
@@ -68,7 +68,7 @@ class Executor : IDisposable
     public void Batch(string tsql, List<Param> ps, Tokens t, byte done)
     {
         List<string> stmts;
-        try { stmts = TSqlTemp.Translate(tsql); }
+        try { stmts = TSql.Translate(tsql); }
         catch (Exception e) { t.Err(e.Message); t.Done(Final(done), Tokens.Error, 0, -1); return; }
         Run(stmts, tsql, ps, t, done);
     }
@@ -88,7 +88,6 @@ class Executor : IDisposable
                 foreach (var p in ps)
                     cmd.Parameters.Add(new NpgsqlParameter(p.Name, p.Type) { Value = p.Value });
                 Current = cmd;
-                cmd.CommandTimeout = 0;
                 var cursors = new List<string>();
                 bool rows = false;
                 using (var r = cmd.ExecuteReader())
@@ -132,7 +131,7 @@ class Executor : IDisposable
     static K Kind(Type ft, string pg) =>
         ft == typeof(short) ? K.I2 : ft == typeof(int) ? K.I4 : ft == typeof(long) ? K.I8 : ft == typeof(bool) ? K.Bit :
         ft == typeof(decimal) ? (pg == "money" ? K.Money : K.Dec) : ft == typeof(float) ? K.F4 : ft == typeof(double) ? K.F8 :
-        ft == typeof(DateTime) ? K.Date : ft == typeof(byte[]) ? K.Bin : K.Str;
+        ft == typeof(DateTime) || ft == typeof(DateOnly) ? K.Date : ft == typeof(byte[]) ? K.Bin : K.Str;
 
     // One result set: COLMETADATA, ROWs, DONE with the row count.
     static void Result(NpgsqlDataReader r, Dictionary<string, string> names, Tokens t, byte done)
@@ -145,7 +144,7 @@ class Executor : IDisposable
         {
             var row = new object[n];
             for (int i = 0; i < n; i++)
-                row[i] = r.IsDBNull(i) ? null : kinds[i] == K.Str ? Convert.ToString(r.GetValue(i), System.Globalization.CultureInfo.InvariantCulture) : r.GetValue(i);
+                row[i] = r.IsDBNull(i) ? null : kinds[i] == K.Date ? r.GetFieldValue<DateTime>(i) : kinds[i] == K.Str ? Convert.ToString(r.GetValue(i), System.Globalization.CultureInfo.InvariantCulture) : r.GetValue(i);
             rows.Add(row);
         }
         var w = t.W;

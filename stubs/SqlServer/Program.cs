@@ -110,7 +110,7 @@ static class Program
                 if (batch.Trim() == "") continue;
                 try
                 {
-                    foreach (var s in TSqlTemp.Translate(batch)) Exec(s);
+                    foreach (var s in TSql.Translate(batch)) Exec(s);
                 }
                 catch (Exception e)
                 {

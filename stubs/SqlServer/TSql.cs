@@ -51,7 +51,10 @@ namespace SqlServer
                     if (c != '\'') j++;
                     var b = new StringBuilder();
                     for (; j < s.Length && (s[j] != '\'' || At(s, j + 1, '\'')); j++)
-                        if (b.Append(s[j]).Length > 0 && s[j] == '\'') j++;
+                    {
+                        b.Append(s[j]);
+                        if (s[j] == '\'') j++;
+                    }
                     t.K = 's'; t.S = b.ToString(); j++;
                 }
                 else if (c == '[' || c == '"')

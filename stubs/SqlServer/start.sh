@@ -22,6 +22,7 @@ sql "CREATE DATABASE briberix OWNER briberix"
 
 if [ ! -f "$dll" ] || [ -n "$(find "$here" -maxdepth 1 -newer "$dll" \( -name '*.cs' -o -name '*.csproj' -o -name prelude.sql \))" ]; then
     out=$(dotnet build "$here/SqlServer.csproj" -c Release -nologo 2>&1) || { echo "$out" >&2; exit 1; }
+    touch "$dll"
 fi
 
 nohup dotnet "$dll" < /dev/null > "$run/sqlserver.log" 2>&1 &
