@@ -7,6 +7,7 @@ using System.Data;
 using System.Reflection;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using Infragistics.WebUI.Shared;
 using Infragistics.WebUI.WebSchedule;
 
 namespace Infragistics.WebUI.Data
@@ -100,19 +101,27 @@ namespace Infragistics.WebUI.Data
 
 		internal ArrayList GetActivities(WebScheduleInfo info)
 		{
-			ArrayList list = new ArrayList();
-			DataTable table = appointmentBinding.GetTable(ActivityDataSource);
-			if (table == null) return list;
 			appointmentBinding.WebScheduleInfo = info;
-			Dictionary<string, string> columns = appointmentBinding.GetColumns();
+			return Read(appointmentBinding, ActivityDataSource);
+		}
+
+		internal ArrayList GetResources() { return Read(resourceBinding, ResourceDataSource); }
+
+		// One data object per row of the binding's table: its key from DataKeyMember, its values from the other *Member columns.
+		static ArrayList Read(ScheduleDataBinding binding, object dataSource)
+		{
+			ArrayList list = new ArrayList();
+			DataTable table = binding.GetTable(dataSource);
+			if (table == null) return list;
+			Dictionary<string, string> columns = binding.GetColumns();
 			foreach (DataRow row in table.Rows)
 			{
-				Activity activity = (Activity)appointmentBinding.CreateInstance();
-				if (table.Columns.Contains(appointmentBinding.DataKeyMember))
-					appointmentBinding.SetDataKeyProperty(activity, new object[] { row[appointmentBinding.DataKeyMember] });
+				WebDataObject o = (WebDataObject)binding.CreateInstance();
+				if (table.Columns.Contains(binding.DataKeyMember))
+					binding.SetDataKeyProperty(o, new object[] { row[binding.DataKeyMember] });
 				foreach (KeyValuePair<string, string> c in columns)
-					if (table.Columns.Contains(c.Value) && !row.IsNull(c.Value)) activity.Values[c.Key] = row[c.Value];
-				list.Add(activity);
+					if (table.Columns.Contains(c.Value) && !row.IsNull(c.Value)) o.Values[c.Key] = row[c.Value];
+				list.Add(o);
 			}
 			return list;
 		}

@@ -1,4 +1,4 @@
-// Stand-in for the vendor's month view control: a month of its WebScheduleInfo's activities as an HTML table, with a form to add one.
+// Stand-in for the vendor's month view control: a month of its WebScheduleInfo's activities (each marked with its key) and resources as an HTML table, with a form to add one.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -73,6 +73,8 @@ namespace Infragistics.WebUI.WebSchedule
 			w.AddAttribute(HtmlTextWriterAttribute.Colspan, "5");
 			w.RenderBeginTag(HtmlTextWriterTag.Th);
 			w.WriteEncodedText(first.ToString("MMMM yyyy", CultureInfo.CurrentCulture));
+			if (info != null)
+				foreach (Resource r in info.Resources) w.WriteEncodedText(" - " + r.Name);
 			w.RenderEndTag();
 			w.RenderBeginTag(HtmlTextWriterTag.Th);
 			Button(w, "Next");
@@ -103,6 +105,7 @@ namespace Infragistics.WebUI.WebSchedule
 							list.Sort((x, y) => x.StartDateTimeUtc.CompareTo(y.StartDateTimeUtc));
 							foreach (Activity a in list)
 							{
+								w.AddAttribute("data-key", Convert.ToString(a.DataKey, CultureInfo.InvariantCulture));
 								w.RenderBeginTag(HtmlTextWriterTag.Div);
 								Appointment ap = a as Appointment;
 								w.WriteEncodedText(a.StartDateTimeUtc.ToLocalTime().ToShortTimeString() + " " + (ap == null ? "" : ap.Subject));

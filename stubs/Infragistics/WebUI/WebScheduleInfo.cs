@@ -51,7 +51,10 @@ namespace Infragistics.WebUI.WebSchedule
 		public AppointmentVariance(WebScheduleInfo info) : base(info) { }
 	}
 
-	public class Resource : WebDataObject { }
+	public class Resource : WebDataObject
+	{
+		public string Name { get { return Values["Name"] as string ?? string.Empty; } }
+	}
 
 	public class ResourcePreference : WebObjectBase
 	{
@@ -62,7 +65,7 @@ namespace Infragistics.WebUI.WebSchedule
 	[ParseChildren(true), PersistChildren(false)]
 	public class WebScheduleInfo : SmartWebControl
 	{
-		ArrayList activities;
+		ArrayList activities, resources;
 
 		public event CancelableActivityEventHandler ActivityAdding;
 		public event CancelableActivityEventHandler VarianceAdding;
@@ -106,6 +109,19 @@ namespace Infragistics.WebUI.WebSchedule
 					activities = provider == null ? new ArrayList() : provider.GetActivities(this);
 				}
 				return activities;
+			}
+		}
+
+		internal IList Resources
+		{
+			get
+			{
+				if (resources == null)
+				{
+					WebScheduleGenericDataProvider provider = Provider;
+					resources = provider == null ? new ArrayList() : provider.GetResources();
+				}
+				return resources;
 			}
 		}
 
