@@ -299,10 +299,19 @@ BEGIN
     RETURN (SELECT 100.00 * SUM(CASE WHEN DispositionID = @DispositionID THEN 1 ELSE 0 END) / NULLIF(COUNT(*), 0) FROM dbo.OpportunityTbl WHERE Closer = @UserID)
 END
 GO
+-- The CRMTransID of an insert that leaves it out: past the ids sp_GetNextId handed out and the rows there.
+CREATE FUNCTION dbo.GetNewCRMTransID() RETURNS int AS
+BEGIN
+    RETURN (SELECT CASE WHEN NextId > (SELECT ISNULL(MAX(CRMTransID), 0) FROM dbo.CRMTrans) THEN NextId ELSE (SELECT ISNULL(MAX(CRMTransID), 0) FROM dbo.CRMTrans) END + 1 FROM dbo.NextIdTbl WHERE Code = 'CRMTransID')
+END
+GO
+ALTER TABLE dbo.CRMTrans ADD DEFAULT dbo.GetNewCRMTransID() FOR CRMTransID
+GO
 CREATE PROCEDURE dbo.sp_GetNextId @Code varchar(50) AS
 BEGIN
     SET NOCOUNT ON
     UPDATE dbo.NextIdTbl SET NextId = NextId + 1 WHERE Code = @Code
+    UPDATE dbo.NextIdTbl SET NextId = (SELECT MAX(CRMTransID) + 1 FROM dbo.CRMTrans) WHERE Code = @Code AND Code = 'CRMTransID' AND NextId <= (SELECT MAX(CRMTransID) FROM dbo.CRMTrans)
     SELECT NextId FROM dbo.NextIdTbl WHERE Code = @Code
 END
 GO

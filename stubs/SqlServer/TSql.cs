@@ -147,6 +147,10 @@ namespace SqlServer
             if (W(a, "CREATE") && W(b, "TABLE")) return Table(st);
             if (W(a, "CREATE") && W(b, "FUNCTION")) return Func(st);
             if (W(a, "CREATE") && (W(b, "PROCEDURE") || W(b, "PROC"))) return Proc(st);
+            // ALTER TABLE t ADD [CONSTRAINT n] DEFAULT expr FOR col -> ALTER TABLE t ALTER COLUMN col SET DEFAULT expr
+            int ad = st.FindIndex(t => W(t, "ADD")), df = st.FindIndex(t => W(t, "DEFAULT"));
+            if (W(a, "ALTER") && W(b, "TABLE") && ad > 0 && df > ad && W(At(st, st.Count - 2), "FOR"))
+                return "ALTER TABLE " + E(st.GetRange(2, ad - 2)) + " ALTER COLUMN " + E(st.GetRange(st.Count - 1, 1)) + " SET DEFAULT " + E(X(st.GetRange(df + 1, st.Count - df - 3)));
             if (W(a, "EXEC") || W(a, "EXECUTE")) return Exec(st.Skip(1).ToList(), rt);
             if (a.K == 'w' && !Starts.Contains(a.S)) return Exec(st, rt);
             return E(X(st, rt), rt);
