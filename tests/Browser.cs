@@ -26,7 +26,7 @@ public class Browser
             string type = Attr(m.Value, "type"), name = Attr(m.Value, "name");
             if (name == null || type == "submit" || type == "image" || type == "button" || ((type == "checkbox" || type == "radio") && !m.Value.Contains("checked")))
                 continue;
-            form[name] = HttpUtility.HtmlDecode(Attr(m.Value, "value") ?? "");
+            form[name] = HttpUtility.HtmlDecode(Attr(m.Value, "value") ?? (type == "checkbox" || type == "radio" ? "on" : ""));
         }
         foreach (Match m in Regex.Matches(Html, "<textarea[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
             form[m.Groups[1].Value] = HttpUtility.HtmlDecode(m.Groups[2].Value.TrimStart('\r', '\n'));

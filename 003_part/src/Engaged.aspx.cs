@@ -476,7 +476,7 @@ public partial class Engaged : System.Web.UI.Page
     {
         string ClientId = "";
         globalCore.result = "";
-        globalCore.result = LeadCore.GetClientId(LeadID, out ClientId);
+        globalCore.result = LeadCore.GetCloserbyLeadID(LeadID, out ClientId);
         return ClientId;
     }
 
@@ -868,7 +868,7 @@ public partial class Engaged : System.Web.UI.Page
                     DRFActTBL.vTeamID =  int.Parse(globalCore.htglobal["TeamID"].ToString());
                     DRFActTBL.vTeam = GetUserTeam(Session["UserId"] == null ? "" : Session["UserId"].ToString());
                     DRFActTBL.vClientID = globalCore.htglobal["ClientID"].ToString();
-                    DRFActTBL.vClientName = GetClientName(globalCore.htglobal["TeamID"].ToString());
+                    DRFActTBL.vClientName = GetClientName(globalCore.htglobal["ClientID"].ToString());
                     DRFActTBL.vCampaignID = GetCampaignID(GetPresentationId(int.Parse(ViewState["OId"].ToString())));
                     DRFActTBL.vLeadType = globalCore.htglobal["LeadType"].ToString();
                     DRFActTBL.vCloser = GetUserName(Session["UserId"] == null ? "" : Session["UserId"].ToString());
@@ -877,7 +877,7 @@ public partial class Engaged : System.Web.UI.Page
                     DRFActTBL.vMarketerName = GetUserFullName(Session["UserId"] == null ? "" : Session["UserId"].ToString());
                     DRFActTBL.vPresentationID = GetPresentationId(int.Parse(ViewState["OId"].ToString()));
                     DRFActTBL.vTitle = GetPresentationTitle(GetPresentationId(int.Parse(ViewState["OId"].ToString())));
-                    DRFActTBL.vOfferFamily = GetOfferFamily(GetPresentationId(int.Parse(ViewState["OId"].ToString())));
+                    DRFActTBL.vOfferFamily = GetOfferFamily(int.Parse(ViewState["OId"].ToString()));
                     DRFActTBL.vAmount = txtAmount.Text;
                     DRFActTBL.vCompany = globalCore.htglobal["Company"].ToString();
                     DRFActTBL.vSalutation = globalCore.htglobal["Salutation"].ToString();
@@ -1760,7 +1760,7 @@ public partial class Engaged : System.Web.UI.Page
                 {
                     RowsToDelete.Add(dr);
                 }
-                else if (Convert.ToDateTime(dr["LastContact"].ToString()).TimeOfDay > Convert.ToDateTime(dr["MTimestring"]).TimeOfDay)
+                else if (Convert.ToDateTime(dr["LastContact"].ToString()).TimeOfDay > Convert.ToDateTime(dr["MTime"]).TimeOfDay)
                 {
                     RowsToDelete.Add(dr);
                 }

@@ -1,0 +1,6 @@
+<%@ Page Language="C#" Inherits="Print" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><title>Print</title></head>
+<body><form id="form1" runat="server"></form></body>
+</html>
