@@ -3,10 +3,14 @@
 # "N passed, N failed".
 cd "$(dirname "$0")"
 bash start.sh || exit 1
-runner=$(dirname "$(find "$(dotnet nuget locals global-packages -l | sed 's/^[^:]*: //')xunit.runner.console/2.9.3" -path '*net452/xunit.console.exe')")
-mono "$runner/xunit.console.exe" tests/bin/Tests.dll -parallel none | tee .run/tests.log
-total=$(sed -n 's/.*Total: \([0-9]*\).*/\1/p' .run/tests.log | tail -1)
-failed=$(sed -n 's/.*Errors: \([0-9]*\), Failed: \([0-9]*\).*/\1 \2/p' .run/tests.log | tail -1 | awk '{print $1+$2}')
-skipped=$(sed -n 's/.*Skipped: \([0-9]*\).*/\1/p' .run/tests.log | tail -1)
-echo "$(( ${total:-0} - ${failed:-0} - ${skipped:-0} )) passed, ${failed:-1} failed"
-[ "${failed:-1}" = 0 ] && [ "${total:-0}" != 0 ]
+runner=$(find "$(dotnet nuget locals global-packages -l | sed 's/^[^:]*: //')xunit.runner.console/2.9.3" -path '*net452/xunit.console.exe')
+# VendorTests run apart: the controls they build start System.Web's configuration in the test
+# process, after which the data layer no longer finds the test assembly's connection string.
+: > .run/tests.log
+for only in "-noclass VendorTests" "-class VendorTests"; do
+    mono "$runner" tests/bin/Tests.dll $only -parallel none | tee -a .run/tests.log
+done
+sum() { sed -n "s/.*$1: \([0-9]*\).*/\1/p" .run/tests.log | awk '{s+=$1} END {print s+0}'; }
+total=$(sum Total); failed=$(( $(sum Errors) + $(sum Failed) )); skipped=$(sum Skipped)
+echo "$(( total - failed - skipped )) passed, $failed failed"
+[ "$failed" = 0 ] && [ "$total" != 0 ]

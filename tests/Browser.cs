@@ -3,7 +3,6 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
 
 // A plain browser for the tests: keeps cookies, follows redirects, and posts a page's form back
 // with its hidden fields, as a browser does when a control is clicked.
@@ -26,22 +25,22 @@ public class Browser
             string type = Attr(m.Value, "type"), name = Attr(m.Value, "name");
             if (name == null || type == "submit" || type == "image" || type == "button" || ((type == "checkbox" || type == "radio") && !m.Value.Contains("checked")))
                 continue;
-            form[name] = HttpUtility.HtmlDecode(Attr(m.Value, "value") ?? (type == "checkbox" || type == "radio" ? "on" : ""));
+            form[name] = WebUtility.HtmlDecode(Attr(m.Value, "value") ?? (type == "checkbox" || type == "radio" ? "on" : ""));
         }
         foreach (Match m in Regex.Matches(Html, "<textarea[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
-            form[m.Groups[1].Value] = HttpUtility.HtmlDecode(m.Groups[2].Value.TrimStart('\r', '\n'));
+            form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value.TrimStart('\r', '\n'));
         foreach (Match m in Regex.Matches(Html, "<select[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
         {
             Match o = Regex.Match(m.Groups[2].Value, "<option[^>]*selected[^>]*value=\"([^\"]*)\"|<option[^>]*value=\"([^\"]*)\"[^>]*selected");
             if (!o.Success) o = Regex.Match(m.Groups[2].Value, "<option[^>]*value=\"([^\"]*)\"");
-            if (o.Success) form[m.Groups[1].Value] = HttpUtility.HtmlDecode(o.Groups[1].Value + o.Groups[2].Value);
+            if (o.Success) form[m.Groups[1].Value] = WebUtility.HtmlDecode(o.Groups[1].Value + o.Groups[2].Value);
         }
         foreach (var f in fields) form[f.Key] = f.Value;
         var body = new StringBuilder();
         foreach (var f in form)
-            body.Append(body.Length == 0 ? "" : "&").Append(HttpUtility.UrlEncode(f.Key)).Append('=').Append(HttpUtility.UrlEncode(f.Value));
+            body.Append(body.Length == 0 ? "" : "&").Append(WebUtility.UrlEncode(f.Key)).Append('=').Append(WebUtility.UrlEncode(f.Value));
         Match action = Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"", RegexOptions.IgnoreCase);
-        string url = action.Success ? new System.Uri(new System.Uri(Url), HttpUtility.HtmlDecode(action.Groups[1].Value)).ToString() : Url;
+        string url = action.Success ? new System.Uri(new System.Uri(Url), WebUtility.HtmlDecode(action.Groups[1].Value)).ToString() : Url;
         return Send(url, body.ToString());
     }
 

@@ -367,14 +367,14 @@ public partial class Marcon : System.Web.UI.Page
     {
         globalCore.result = "";
         globalCore.retint = 0 ;
-        globalCore.result = UserCore.UpdateNotes(Session["UserId"] == null ? "" : Session["UserId"].ToString(), txtUserNotes.Text.Replace("'", "''"), out globalCore.retint);
+        globalCore.result = UserCore.UpdateNotes(Session["UserId"] == null ? "" : Session["UserId"].ToString(), txtUserNotes.Text, out globalCore.retint);
         GetCCNews(Session["UserId"] == null ? "" : Session["UserId"].ToString());
         FillMyUserStats(Session["UserId"] == null ? "" : Session["UserId"].ToString());
         FillTeamStatusChart(GetUserTeamID(Session["UserId"] == null ? "" : Session["UserId"].ToString()));
     }
     protected void txtUserNotes_TextChanged(object sender, EventArgs e)
     {
-        UserCore.UpdateNotes(Session["UserId"] == null ? "" : Session["UserId"].ToString(), txtUserNotes.Text.Replace("'", "''"), out globalCore.retint);
+        UserCore.UpdateNotes(Session["UserId"] == null ? "" : Session["UserId"].ToString(), txtUserNotes.Text, out globalCore.retint);
     }
     protected void btnLogout_Click(object sender, EventArgs e)
     {

@@ -132,7 +132,7 @@ public class callbacks : System.Web.UI.Page
         //Added for the utc convesrion Start
         e.Row.Items[2].Text = Convert.ToDateTime(GetDTimeUTCtoDTimebyZip(e.Row.Items[2].Text.ToString(), GetUserZip(Session["UserId"].ToString()))).Date.ToString("MM-dd-yyyy");
         //Added for the utc convesrion End
-        if ((e.Row.Items[10].Text.ToString() == "Inbound"))
+        if ((e.Row.Items[9].Text.ToString() == "Inbound"))
         {
             e.Row.Items[0].CssClass = "highLightitemRed";
             e.Row.Items[1].CssClass = "highLightitemRed";
