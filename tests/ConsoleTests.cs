@@ -27,14 +27,14 @@ public class ConsoleTests
         return u;
     }
 
-    // An active opportunity of u on a new lead named "first u"; returns its id.
+    // An active opportunity of u on a new lead named "first u" (one with a callback was last contacted that day); returns its id.
     int Opp(string first, string type = "Outbound", int disp = 0, int reason = 0, DateTime? callback = null, string owner = null, string closer = null)
     {
         int id = Rnd.Next(1000000, int.MaxValue);
         Db.Exec("INSERT INTO LeadTbl (LeadID, TeamID, FirstName, LastName, LeadType, Zip, Phone) VALUES (@id, @p, @f, @u, @t, @z, '5551234567')",
             "@id", id, "@p", p, "@f", first, "@u", u, "@t", type, "@z", "T" + u.Substring(2, 4));
-        Db.Exec("INSERT INTO OpportunityTbl (OpportunityID, LeadID, PresentationID, UserId, Closer, DispositionID, ReasonID, CallbackOn) VALUES (@id, @id, @p, @o, @c, @d, @r, @cb)",
-            "@id", id, "@p", p, "@o", owner ?? u, "@c", (object)closer ?? DBNull.Value, "@d", disp, "@r", reason, "@cb", (object)callback ?? DBNull.Value);
+        Db.Exec("INSERT INTO OpportunityTbl (OpportunityID, LeadID, PresentationID, UserId, Closer, DispositionID, ReasonID, CallbackOn, LastContactedOn) VALUES (@id, @id, @p, @o, @c, @d, @r, @cb, @lc)",
+            "@id", id, "@p", p, "@o", owner ?? u, "@c", (object)closer ?? DBNull.Value, "@d", disp, "@r", reason, "@cb", (object)callback ?? DBNull.Value, "@lc", (object)callback?.Date ?? DBNull.Value);
         return id;
     }
 
@@ -128,6 +128,9 @@ public class ConsoleTests
             b.PostBack(t.Split(' ')[1] + "$r0c0$lnkDetails");
             Assert.EndsWith("/Engaged.aspx?OId=" + id, b.Url);
         }
+        // Saving there goes back to the console that opened it, callbacks.aspx too.
+        b.PostBack("tvReasons", Regex.Match(b.Html, "&#39;tvReasons&#39;,&#39;([^&]*)&#39;\\)\">Not Interested<").Groups[1].Value);
+        Assert.EndsWith("/callbacks.aspx", b.Url);
     }
 
     [Fact]

@@ -124,6 +124,7 @@ public class callbacks : System.Web.UI.Page
     {
         if ((e.CommandName == "Details"))
         {
+            Session["CurrentOpportinityPage"] = Request.Url.ToString();
             Response.Redirect(("Engaged.aspx?OId=" + e.CommandArgument.ToString()));
         }
     }
