@@ -13,7 +13,7 @@ nohup fastcgi-mono-server4 /applications=/:"$PWD/site" /socket=tcp:127.0.0.1:900
 echo $! > .run/fastcgi.pid
 nginx -p "$PWD/" -c host/nginx.conf
 for i in $(seq 60); do
-    curl -s -o /dev/null http://127.0.0.1:8080/Login.aspx && break
+    curl -sf -o /dev/null http://127.0.0.1:8080/Login.aspx && break
     sleep 2
 done
 echo "site: http://127.0.0.1:8080/"

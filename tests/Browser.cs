@@ -13,6 +13,15 @@ public class Browser
     public string Html = "";
     public string Url = "";
 
+    // A browser logged in through Login.aspx.
+    public static Browser LogIn(string user, string password = "pw")
+    {
+        var b = new Browser();
+        b.Get("Login.aspx");
+        b.Click("btnLogin", "Login", new Dictionary<string, string> { { "txtUserName", user }, { "txtPassword", password } });
+        return b;
+    }
+
     public string Get(string path) { return Send(path.StartsWith("http") ? path : Site + path, null); }
 
     // Posts the current page back; fields override or add form values (a button: name => its text;

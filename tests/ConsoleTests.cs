@@ -38,14 +38,6 @@ public class ConsoleTests
         return id;
     }
 
-    static Browser Login(string u)
-    {
-        var b = new Browser();
-        b.Get("Login.aspx");
-        b.Click("btnLogin", "Login", new Dictionary<string, string> { { "txtUserName", u }, { "txtPassword", "pw" } });
-        return b;
-    }
-
     static string Grid(string html, string id) { return Regex.Match(html, "<table id=\"" + id + "\">.*?</table>", RegexOptions.Singleline).Value; }
 
     static void Order(string html, params string[] names)
@@ -61,7 +53,7 @@ public class ConsoleTests
         Opp("Next", callback: DateTime.Today.AddDays(1).AddHours(12), reason: 7);
         Db.Exec("UPDATE OpportunityTbl SET Amount = 50 WHERE UserId = @u AND ReasonID = 7", "@u", u);
         Opp("Other", owner: NewUser(1));
-        var b = Login(u);
+        var b = Browser.LogIn(u);
         Assert.EndsWith("/Marcon.aspx", b.Url);
         foreach (var s in new[] { ">Ann " + u + "<", ">Team " + u + "<", ">" + u + "<", ">TZT" + u.Substring(2, 4) + "<", "News of " + u, "Notes of " + u + "</textarea>",
                 "id=\"lblTOps\">3<", "id=\"lblTCallBacks\">1<", "alt=\"Value: " + p + " 300; Sale: " + p + " 25\" id=\"ChartUserStats\"", "alt=\"Value: " + p + " 300; Sale: " + p + " 50\" id=\"ChartTeamStats\"" })
@@ -84,17 +76,17 @@ public class ConsoleTests
     {
         string c = NewUser(4);
         Opp("Closed", closer: c);
-        var b = Login(c);
+        var b = Browser.LogIn(c);
         Assert.Contains("Closed " + u, Grid(b.Html, "igDGOpportunity"));
         Assert.Contains(">Ann " + u + "</td>", b.Html);
-        Assert.DoesNotContain(">Marketer</a>", Login(u).Html);
+        Assert.DoesNotContain(">Marketer</a>", Browser.LogIn(u).Html);
     }
 
     [Fact]
     public void SortAndFilterAreKeptForTheSession()
     {
         Opp("Abe"); Opp("Bob"); Opp("Cab");
-        var b = Login(u);
+        var b = Browser.LogIn(u);
         b.PostBack("igDGOpportunity", "sort:1");
         Order(b.Html, "Abe " + u, "Bob " + u, "Cab " + u);
         b.PostBack("igDGOpportunity", "sort:1");
@@ -111,7 +103,7 @@ public class ConsoleTests
     [Fact]
     public void SavedNotesAreStored()
     {
-        var b = Login(u);
+        var b = Browser.LogIn(u);
         b.Post(new Dictionary<string, string> { { "txtUserNotes", "Call Bob's office" }, { "btnSaveNote.x", "1" }, { "btnSaveNote.y", "1" } });
         Assert.Equal("Call Bob's office", Db.Scalar("SELECT Notes FROM Users WHERE UserID = @u", "@u", u));
         Assert.Contains("Call Bob&#39;s office</textarea>", b.Get("Marcon.aspx"));
@@ -121,7 +113,7 @@ public class ConsoleTests
     public void DetailsOpensTheOpportunityFromEveryGrid()
     {
         int id = Opp("Det", callback: DateTime.Today.AddHours(12), reason: 7);
-        var b = Login(u);
+        var b = Browser.LogIn(u);
         foreach (var t in new[] { "Marcon.aspx igDGOpportunity", "Marcon.aspx igDGCallBacks", "OpportunityFS.aspx igDGOpportunity", "callbacks.aspx igDGCallBacks" })
         {
             b.Get(t.Split(' ')[0]);
@@ -137,7 +129,7 @@ public class ConsoleTests
     public void ThePrintSetByEngagedOpensOnceOnReturn()
     {
         Opp("Prn"); Opp("Prn");
-        var b = Login(u);
+        var b = Browser.LogIn(u);
         foreach (var page in new[] { "Marcon.aspx", "OpportunityFS.aspx" })
         {
             b.Get(page);
@@ -156,7 +148,7 @@ public class ConsoleTests
     public void OpportunityFSPagesTheList()
     {
         for (int i = 0; i < 25; i++) Opp("P" + i.ToString("00"));
-        var b = Login(u);
+        var b = Browser.LogIn(u);
         b.Get("OpportunityFS.aspx");
         b.PostBack("igDGOpportunity", "sort:1");
         Assert.Equal(20, Regex.Matches(b.Html, ">Details</a>").Count);
@@ -174,7 +166,7 @@ public class ConsoleTests
         Opp("Week", "Outbound", 3, 8, DateTime.Today.AddDays(7).AddHours(12));
         Opp("None");
         Opp("Other", callback: DateTime.Today.AddHours(12), reason: 7, owner: NewUser(1));
-        var b = Login(u);
+        var b = Browser.LogIn(u);
         string g = Grid(b.Get("callbacks.aspx"), "igDGCallBacks");
         Assert.Contains("highLightitemRed\">Today " + u + "</td><td class=\"highLightitemRed\">" + DateTime.Today.ToString("MM-dd-yyyy"), g);
         Assert.Contains("highLightitemGreen\">Week " + u + "</td><td class=\"highLightitemGreen\">" + DateTime.Today.AddDays(7).ToString("MM-dd-yyyy"), g);
@@ -187,7 +179,7 @@ public class ConsoleTests
     {
         foreach (var page in new[] { "Marcon.aspx", "OpportunityFS.aspx", "callbacks.aspx" })
         {
-            var b = Login(u);
+            var b = Browser.LogIn(u);
             Assert.Contains(">" + u + "</td>", Grid(b.Get("CurrentOnlineUserList.aspx"), "gvUserList"));
             b.Get(page);
             b.PostBack("btnLogout");
@@ -200,7 +192,7 @@ public class ConsoleTests
     public void TimeoutLeadsToTheLogoutUrl()
     {
         long ms = (long)(Convert.ToDouble(Db.Scalar("SELECT Timeout FROM CRM")) * 60000);
-        var b = Login(u);
+        var b = Browser.LogIn(u);
         foreach (var page in new[] { "Marcon.aspx", "OpportunityFS.aspx" })
             Assert.Contains("}," + (ms - 60000) + ");t=setTimeout(function(){location.href='Login.aspx?logout=true';}," + ms + ")", b.Get(page));
     }

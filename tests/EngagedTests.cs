@@ -38,9 +38,7 @@ public class EngagedTests
 
     void Open(string user = null)
     {
-        b = new Browser();
-        b.Get("Login.aspx");
-        b.Click("btnLogin", "Login", new Dictionary<string, string> { { "txtUserName", user ?? m }, { "txtPassword", "pw" } });
+        b = Browser.LogIn(user ?? m);
         b.Get("Engaged.aspx?OId=" + o);
     }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Xunit;
 
 public class LoginTests
@@ -11,14 +10,6 @@ public class LoginTests
         Db.Exec("INSERT INTO Users (UserID, UserName, Password, FirstName, LastName, Zip, CallCenterID, TeamID, Team, Active) VALUES (@u, @u, 'pw', 'Lou', @u, '10001', 'CC1', 1, 'Team One', @a)", "@u", u, "@a", active);
         Db.Exec("INSERT INTO UserGroupTbl (UserID, GroupID) VALUES (@u, @g)", "@u", u, "@g", group);
         return u;
-    }
-
-    static Browser LogIn(string user, string password)
-    {
-        var b = new Browser();
-        b.Get("Login.aspx");
-        b.Click("btnLogin", "Login", new Dictionary<string, string> { { "txtUserName", user }, { "txtPassword", password } });
-        return b;
     }
 
     [Fact]
@@ -34,7 +25,7 @@ public class LoginTests
     [Fact]
     public void AnEmptyUserNameDoesNotLogIn()
     {
-        var b = LogIn("", "secret");
+        var b = Browser.LogIn("", "secret");
         Assert.EndsWith("/Login.aspx", b.Url);
         Assert.Contains("name=\"txtUserName\"", b.Html);
     }
@@ -45,7 +36,7 @@ public class LoginTests
         foreach (int group in new[] { 1, 4 })
         {
             string u = NewUser(group);
-            var b = LogIn(u, "pw");
+            var b = Browser.LogIn(u);
             Assert.EndsWith("/Marcon.aspx", b.Url);
             Assert.Equal(true, Db.Scalar("SELECT Online FROM UsersOnLine WHERE UserName = @u", "@u", u));
         }
@@ -54,9 +45,9 @@ public class LoginTests
     [Fact]
     public void RefusedLoginsSayWhy()
     {
-        Assert.Contains("alert('Login failed.", LogIn(NewUser(1), "wrong").Html);
-        Assert.Contains("alert('Your access has been disabled.", LogIn(NewUser(1, false), "pw").Html);
-        var other = LogIn(NewUser(2), "pw");
+        Assert.Contains("alert('Login failed.", Browser.LogIn(NewUser(1), "wrong").Html);
+        Assert.Contains("alert('Your access has been disabled.", Browser.LogIn(NewUser(1, false)).Html);
+        var other = Browser.LogIn(NewUser(2));
         Assert.Contains("does not allow you access", other.Html);
         Assert.EndsWith("/Login.aspx", other.Url);
     }
@@ -71,7 +62,7 @@ public class LoginTests
     public void LogoutParameterClearsTheSession()
     {
         string u = NewUser(1);
-        var b = LogIn(u, "pw");
+        var b = Browser.LogIn(u);
         Assert.Contains(u, b.Html);
         b.Get("Login.aspx?logout=true");
         Assert.Contains("id=\"lblMarketer\"></span>", b.Get("Marcon.aspx"));

@@ -14,14 +14,6 @@ public class PerformanceTests
         return u;
     }
 
-    static Browser Login(string u)
-    {
-        var b = new Browser();
-        b.Get("Login.aspx");
-        b.Click("btnLogin", "Login", new Dictionary<string, string> { { "txtUserName", u }, { "txtPassword", "pw" } });
-        return b;
-    }
-
     [Fact]
     public void MarketerAndCloserSeeTheirDispositionSummaryAndChart()
     {
@@ -32,7 +24,7 @@ public class PerformanceTests
                 "@id", id++, "@m", m, "@c", c, "@d", int.Parse(dr.Split(',')[0]), "@r", int.Parse(dr.Split(',')[1]));
         foreach (var t in new[] { Tuple.Create(m, "Performance.aspx", false), Tuple.Create(c, "PerformanceByCloser.aspx", true) })
         {
-            var b = Login(t.Item1);
+            var b = Browser.LogIn(t.Item1);
             string html = b.Get(t.Item2);
             Assert.Contains("<td rowspan=\"2\">No Sale</td><td rowspan=\"2\">3</td><td rowspan=\"2\">75.00 %</td>", html);
             Assert.Contains("<td>Not Interested</td><td>2</td><td>50.00 %</td>", html);
@@ -49,7 +41,7 @@ public class PerformanceTests
     public void ProfileChangeIsSavedAndShownAgain()
     {
         string u = NewUser(1);
-        var b = Login(u);
+        var b = Browser.LogIn(u);
         b.Get("EditMarketerProfile.aspx");
         Assert.Contains("value=\"Austin\"", b.Html);
         b.Click("btnSave", "Save", new Dictionary<string, string> { { "txtCity", "Boston" }, { "txtMobile", "5551234" } });
@@ -65,7 +57,7 @@ public class PerformanceTests
         string u = NewUser(4);
         foreach (var page in new[] { "Performancereports.aspx", "Performance.aspx", "PerformanceByCloser.aspx", "EditMarketerProfile.aspx" })
         {
-            var b = Login(u);
+            var b = Browser.LogIn(u);
             b.Get(page);
             Assert.True((bool)Db.Scalar("SELECT Online FROM UsersOnLine WHERE UserName = @u", "@u", u));
             b.PostBack("btnLogout");

@@ -9,7 +9,7 @@ public class ScheduleTests
 {
     readonly string m, c, last;
     readonly int leadA, leadB, opp8, opp7;
-    readonly Browser b = new Browser();
+    readonly Browser b;
 
     static string Month(int add) { return DateTime.Today.AddMonths(add).ToString("MMMM yyyy", CultureInfo.InvariantCulture); }
 
@@ -35,8 +35,7 @@ public class ScheduleTests
             Db.Exec("INSERT INTO OpportunityTbl (OpportunityID, LeadID, PresentationID, UserId, Closer, DispositionID, ReasonID, CallbackOn) VALUES (@o, @l, 1, @m, @c, 3, @r, @on)",
                 "@o", o.Item3, "@l", o.Item1, "@m", m, "@c", c, "@r", o.Item4, "@on", first.AddDays(o.Item5));
         }
-        b.Get("Login.aspx");
-        b.Click("btnLogin", "Login", new Dictionary<string, string> { { "txtUserName", m }, { "txtPassword", "pw" } });
+        b = Browser.LogIn(m);
     }
 
     string CloserPage { get { return "WebSchCloser.aspx?CloserId=" + c + "&LeadId=" + leadA; } }
