@@ -9,7 +9,7 @@ bash stubs/SqlServer/start.sh
 [ -f .run/nginx.pid ] && kill "$(cat .run/nginx.pid)" 2>/dev/null || true
 [ -f .run/fastcgi.pid ] && kill "$(cat .run/fastcgi.pid)" 2>/dev/null || true
 sleep 1
-nohup fastcgi-mono-server4 /applications=/:"$PWD/site" /socket=tcp:127.0.0.1:9000 > .run/fastcgi.log 2>&1 &
+nohup fastcgi-mono-server4 /appconfigfile=host/briberix.webapp /socket=tcp:127.0.0.1:9000 > .run/fastcgi.log 2>&1 &
 echo $! > .run/fastcgi.pid
 nginx -p "$PWD/" -c host/nginx.conf
 for i in $(seq 60); do
