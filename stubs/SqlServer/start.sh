@@ -35,6 +35,4 @@ for i in $(seq 100); do
 done
 (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null || { echo "SQL Server stand-in does not listen on $port" >&2; exit 1; }
 
-files=()
-for f in "$here/../../Database/schema.sql" "$here/../../Database/sample.sql"; do [ -f "$f" ] && files+=("$f"); done
-dotnet "$dll" --load "${files[@]}"
+dotnet "$dll" --load "$here/../../Database/schema.sql" "$here/../../Database/sample.sql"
