@@ -4,12 +4,7 @@
 cd "$(dirname "$0")"
 bash start.sh || exit 1
 runner=$(find "$(dotnet nuget locals global-packages -l | sed 's/^[^:]*: //')xunit.runner.console/2.9.3" -path '*net452/xunit.console.exe')
-# VendorTests run apart: the controls they build start System.Web's configuration in the test
-# process, after which the data layer no longer finds the test assembly's connection string.
-: > .run/tests.log
-for only in "-noclass VendorTests" "-class VendorTests"; do
-    mono "$runner" tests/bin/Tests.dll $only -parallel none | tee -a .run/tests.log
-done
+mono "$runner" tests/bin/Tests.dll -parallel none | tee .run/tests.log
 sum() { sed -n "s/.*$1: \([0-9]*\).*/\1/p" .run/tests.log | awk '{s+=$1} END {print s+0}'; }
 total=$(sum Total); failed=$(( $(sum Errors) + $(sum Failed) )); skipped=$(sum Skipped)
 echo "$(( total - failed - skipped )) passed, $failed failed"

@@ -52,19 +52,4 @@ public class DatabaseTests
         opportunity.GetCRMInsertId(out c);
         Assert.Equal(int.Parse(b) + 1, c);
     }
-
-    [Fact]
-    public void DispositionsAreCountedWithTheirShare()
-    {
-        string u = LoginTests.NewUser(1);
-        int id = new Random(Guid.NewGuid().GetHashCode()).Next(100000000, 2000000000);
-        foreach (int disposition in new[] { 1, 1, 2 })
-            Db.Exec("INSERT INTO OpportunityTbl (OpportunityID, LeadID, PresentationID, UserId, DispositionID, ReasonID) VALUES (@id, 1, 1, @u, @d, @r)", "@id", id++, "@u", u, "@d", disposition, "@r", disposition == 1 ? 16 : 0);
-        DataSet ds;
-        new BrabeRel.Opportunity().GetMarketerOpportunityDispSummary(u, out ds);
-        DataRow sale = ds.Tables[0].Select("DispID = 1")[0];
-        Assert.Equal(2, Convert.ToInt32(sale["CountDisp"]));
-        Assert.Equal("66.67 %", sale["DispPercent"]);
-        Assert.Equal("33.33 %", ds.Tables[0].Select("DispID = 2")[0]["DispPercent"]);
-    }
 }

@@ -252,12 +252,14 @@ public class EngagedTests
         b.Get("Marcon.aspx");
         Details("Ann");
         Assert.EndsWith("/Engaged.aspx?OId=" + o, b.Url);
-        b.Post(new Dictionary<string, string> { { "txtOppNotes", "Call after lunch" }, { "btnSaveNote.x", "1" }, { "btnSaveNote.y", "1" } });
-        Assert.Equal("Call after lunch", Opp(o)["Notes"]);
+        b.Post(new Dictionary<string, string> { { "txtOppNotes", "Call after 3 o'clock" }, { "btnSaveNote.x", "1" }, { "btnSaveNote.y", "1" } });
+        Assert.Equal("Call after 3 o'clock", Opp(o)["Notes"]);
+        Assert.Contains("\nCall after 3 o&#39;clock</textarea>", b.Html);
         b.Post(new Dictionary<string, string> { { "__EVENTTARGET", "ChkAutoEngage" }, { "ChkAutoEngage", "" } });
         Assert.Equal(false, Db.Scalar("SELECT AutoEngage FROM Users WHERE UserID = @m", "@m", m));
         Pick("Not Interested");
         Assert.EndsWith("/Marcon.aspx", b.Url);
+        Assert.Equal("Call after 3 o'clock", Opp(o)["Notes"]);
         Details("Bob");
         Assert.DoesNotMatch("id=\"ChkAutoEngage\"[^>]*checked", b.Html);
         b.Post(new Dictionary<string, string> { { "__EVENTTARGET", "ChkAutoEngage" }, { "ChkAutoEngage", "on" } });

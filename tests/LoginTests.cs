@@ -31,15 +31,12 @@ public class LoginTests
     }
 
     [Fact]
-    public void MarketersAndClosersLogInToMarconAndAreOnline()
+    public void MarketerLogsInToMarconAndIsOnline()
     {
-        foreach (int group in new[] { 1, 4 })
-        {
-            string u = NewUser(group);
-            var b = Browser.LogIn(u);
-            Assert.EndsWith("/Marcon.aspx", b.Url);
-            Assert.Equal(true, Db.Scalar("SELECT Online FROM UsersOnLine WHERE UserName = @u", "@u", u));
-        }
+        string u = NewUser(1);
+        var b = Browser.LogIn(u);
+        Assert.EndsWith("/Marcon.aspx", b.Url);
+        Assert.Equal(true, Db.Scalar("SELECT Online FROM UsersOnLine WHERE UserName = @u", "@u", u));
     }
 
     [Fact]

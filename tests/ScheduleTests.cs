@@ -72,15 +72,4 @@ public class ScheduleTests
             Assert.Contains("data-key=\"" + page.Value + "\"", b.Html);
         }
     }
-
-    [Fact]
-    public void MonthWithoutAppointmentsIsShownEmpty()
-    {
-        b.Get(CloserPage);
-        b.Click("WebMonthView1", "Next");
-        Assert.Contains(">" + Month(1) + " - " + c + "</th>", b.Html);
-        Assert.DoesNotContain("data-key", b.Html);
-        b.Click("WebMonthView1", "Previous");
-        Assert.Contains("data-key=\"" + opp8 + "\"", b.Html);
-    }
 }

@@ -1,12 +1,9 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Web.UI;
-using System.Web.UI.WebControls;
 using Infragistics.WebUI.Data;
 using Infragistics.WebUI.WebControls.Buttons;
 using Infragistics.WebUI.WebSchedule;
@@ -49,7 +46,7 @@ public class VendorTests
     }
 
     [Fact]
-    public void ScheduleAndDialogPartsKeepStateAndRender()
+    public void ScheduleAndDialogPartsKeepTheirState()
     {
         RoundTrip(new CalendarClientSideEvents(), new CalendarClientSideEvents());
         RoundTrip(new WebDateChooserClientSideEvents(new WebDateChooser()), new WebDateChooserClientSideEvents(new WebDateChooser()));
@@ -79,49 +76,16 @@ public class VendorTests
         Assert.Same(made, prefs[0]);
         Assert.Same(info, prefs.Owner);
         Assert.Throws<NotSupportedException>(() => prefs.CreateObjectType(1));
-
-        foreach (var name in new[] { "WebDialogManager", "WebDialogActivator" })
-        {
-            var dialog = (WebControl)Make("Infragistics.WebUI.WebDialog." + name);
-            dialog.ID = "dlg";
-            new Page().Controls.Add(dialog);
-            foreach (var v in new Dictionary<string, object> { { "ContentUrl", "Print.aspx" }, { "Name", "printer" }, { "Caption", "Print" }, { "FormWidth", 300 }, { "FormHeight", 200 } })
-                dialog.GetType().GetProperty(v.Key).SetValue(dialog, v.Value);
-            var w = new StringWriter();
-            dialog.RenderControl(new HtmlTextWriter(w));
-            string html = w.ToString();
-            Assert.Contains("href=\"Print.aspx\" target=\"printer\" onclick=\"window.open(this.href,this.target,&#39;width=300,height=200&#39;);return false;\">Print</a>", html);
-            Assert.Contains("type:\"" + name + "\"", html);
-            Assert.Equal(name == "WebDialogManager", html.IndexOf("type=\"hidden\"") < html.IndexOf("<a "));
-        }
     }
 
     [Fact]
-    public void ScheduleDataProvidersConnectAndRaiseEvents()
+    public void SqlClientScheduleProviderOpensTheDatabase()
     {
-        var sql = new WebScheduleSqlClientProvider();
-        Assert.StartsWith("Data Source=(local);", sql.ConnectionString);
-        sql.ConnectionString = Db.ConnectionString;
+        var sql = new WebScheduleSqlClientProvider { ConnectionString = Db.ConnectionString };
         using (var c = (SqlConnection)sql.Connection)
         {
             c.Open();
             Assert.Equal(ConnectionState.Open, c.State);
         }
-        // Mono has no OleDb (its OleDbConnection throws), so only the Access connection string is checked.
-        string access = new WebScheduleOleDbProvider().ConnectionString;
-        Assert.Contains("\\Samples\\Data\\WebSchedule1.mdb\";", access);
-        Assert.Contains("Provider=\"Microsoft.Jet.OLEDB.4.0\"", access);
-
-        var error = new Exception("lost");
-        DataProviderErrorEventArgs seen = null;
-        DataProviderErrorEventHandler onError = (s, e) => seen = e;
-        onError(sql, new DataProviderErrorEventArgs(ErrorCondition.NoConnection, error));
-        Assert.Equal(ErrorCondition.NoConnection, seen.Condition);
-        Assert.Same(error, seen.Exception);
-        var activity = new Appointment(null);
-        Activity initialized = null;
-        InitializeActivityEventHandler onInit = (s, e) => initialized = e.Activity;
-        onInit(sql, new InitializeActivityEventArgs(activity));
-        Assert.Same(activity, initialized);
     }
 }

@@ -832,7 +832,7 @@ public partial class Engaged : System.Web.UI.Page
 
     protected void UpdateLeadDetails()
     {
-        txtOppNotes.Text = Convert.ToString(txtOppNotes.Text).Replace("'", "''");
+        txtOppNotes.Text = Convert.ToString(txtOppNotes.Text);
         if (ViewState["PId"] != null)
         {
             int DispID = int.Parse(ViewState["PId"].ToString());
@@ -1317,7 +1317,7 @@ public partial class Engaged : System.Web.UI.Page
     {
         globalCore.result = "";
         globalCore.retint = 0;
-        globalCore.result = OpCore.UpdateOpportunityNotes(int.Parse(ViewState["OId"].ToString()), txtOppNotes.Text.Replace("'","''"), out globalCore.retint);
+        globalCore.result = OpCore.UpdateOpportunityNotes(int.Parse(ViewState["OId"].ToString()), txtOppNotes.Text, out globalCore.retint);
     }
     protected void WebDialogPrintingSalesreport_StateChanged(object sender, Infragistics.Web.UI.LayoutControls.DialogWindowStateChangedEventArgs e)
     {
@@ -1466,7 +1466,7 @@ public partial class Engaged : System.Web.UI.Page
     {
         globalCore.result = "";
         globalCore.retint = 0;
-        globalCore.result = OpCore.UpdateOpportunityNotes(int.Parse(ViewState["OId"].ToString()), txtOppNotes.Text.Replace("'", "''"), out globalCore.retint);
+        globalCore.result = OpCore.UpdateOpportunityNotes(int.Parse(ViewState["OId"].ToString()), txtOppNotes.Text, out globalCore.retint);
     }
     protected void lnkbtnPerformance_Click(object sender, EventArgs e)
     {

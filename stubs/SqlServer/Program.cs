@@ -12,17 +12,9 @@ static class Program
 {
     static int Main(string[] args)
     {
-        var pg = Environment.GetEnvironmentVariable("SQLSERVER_PG") ?? "Host=127.0.0.1;Port=5432;Username=briberix;Password=briberix;Database=briberix";
-        int port = int.Parse(Environment.GetEnvironmentVariable("SQLSERVER_PORT") ?? "1433");
-        var files = new List<string>();
-        bool load = false;
-        for (int i = 0; i < args.Length; i++)
-            if (args[i] == "--port") port = int.Parse(args[++i]);
-            else if (args[i] == "--pg") pg = args[++i];
-            else if (args[i] == "--load") load = true;
-            else files.Add(args[i]);
-        if (load) return Load(pg, files);
-        var l = new TcpListener(IPAddress.Loopback, port);
+        const string pg = "Host=127.0.0.1;Port=5432;Username=briberix;Password=briberix;Database=briberix";
+        if (args.Length > 0 && args[0] == "--load") return Load(pg, args.Skip(1));
+        var l = new TcpListener(IPAddress.Loopback, 1433);
         l.Start();
         while (true)
         {
@@ -90,7 +82,7 @@ static class Program
     }
 
     // --load: the prelude once on a fresh database, then each file's GO-separated batches through the translator.
-    static int Load(string pg, List<string> files)
+    static int Load(string pg, IEnumerable<string> files)
     {
         using var db = new NpgsqlConnection(pg);
         db.Open();

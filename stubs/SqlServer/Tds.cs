@@ -137,26 +137,10 @@ class Req
                     for (int i = 0; i < scale; i++) d /= 10;
                     return pos ? d : -d;
                 }
-            case 0x24:
-                { U8(); int len = U8(); nt = NpgsqlDbType.Uuid; return len == 0 ? DBNull.Value : new Guid(Bytes(16)); }
-            case 0x28:
-                { int len = U8(); nt = NpgsqlDbType.Date; return len == 0 ? DBNull.Value : Day(Bytes(3)); }
-            case 0x2A:
-                {
-                    int scale = U8(), len = U8();
-                    nt = NpgsqlDbType.Timestamp;
-                    if (len == 0) return DBNull.Value;
-                    var tb = new byte[8];
-                    Array.Copy(Bytes(len - 3), tb, len - 3);
-                    long ticks = BitConverter.ToInt64(tb);
-                    for (int i = scale; i < 7; i++) ticks *= 10;
-                    return Day(Bytes(3)).AddTicks(ticks);
-                }
-            case 0xE7: case 0xEF: case 0xA7: case 0xAF: case 0xA5: case 0xAD:
+            case 0xE7: case 0xEF: case 0xA7: case 0xAF:
                 {
                     int max = U16();
-                    bool text = t != 0xA5 && t != 0xAD;
-                    if (text) Bytes(5);
+                    Bytes(5);
                     byte[] v;
                     if (max == 0xFFFF)
                     {
@@ -164,27 +148,22 @@ class Req
                         else { var ms = new MemoryStream(); for (int n; (n = I32()) != 0;) ms.Write(Bytes(n)); v = ms.ToArray(); }
                     }
                     else { int n = U16(); v = n == 0xFFFF ? null : Bytes(n); }
-                    return Decode(t, v, ref nt);
+                    return Decode(t, v);
                 }
-            case 0x23: case 0x63: case 0x22:
+            case 0x23: case 0x63:
                 {
                     I32();
-                    if (t != 0x22) Bytes(5);
+                    Bytes(5);
                     int n = I32();
-                    return Decode(t, n == -1 ? null : Bytes(n), ref nt);
+                    return Decode(t, n == -1 ? null : Bytes(n));
                 }
         }
         throw new NotSupportedException("parameter type 0x" + t.ToString("X2"));
     }
 
-    static DateTime Day(byte[] d) => new DateTime(1, 1, 1).AddDays(d[0] | d[1] << 8 | d[2] << 16);
-
-    static object Decode(byte t, byte[] v, ref NpgsqlDbType nt)
+    static object Decode(byte t, byte[] v)
     {
-        bool bin = t == 0xA5 || t == 0xAD || t == 0x22;
-        if (bin) nt = NpgsqlDbType.Bytea;
         if (v == null) return DBNull.Value;
-        if (bin) return v;
         return (t == 0xE7 || t == 0xEF || t == 0x63 ? Encoding.Unicode : Encoding.Latin1).GetString(v);
     }
 }

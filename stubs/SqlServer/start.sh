@@ -27,12 +27,11 @@ fi
 
 nohup dotnet "$dll" < /dev/null > "$run/sqlserver.log" 2>&1 &
 echo $! > "$run/sqlserver.pid"
-port=${SQLSERVER_PORT:-1433}
 for i in $(seq 100); do
-    (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null && break
+    (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null && break
     kill -0 "$(cat "$run/sqlserver.pid")" 2>/dev/null || { cat "$run/sqlserver.log" >&2; exit 1; }
     sleep 0.2
 done
-(exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null || { echo "SQL Server stand-in does not listen on $port" >&2; exit 1; }
+(exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null || { echo "SQL Server stand-in does not listen on 1433" >&2; exit 1; }
 
 dotnet "$dll" --load "$here/../../Database/schema.sql" "$here/../../Database/sample.sql"
