@@ -85,17 +85,17 @@ public class ConsoleTests
     [Fact]
     public void SortAndFilterAreKeptForTheSession()
     {
-        Opp("Abe"); Opp("Bob"); Opp("Cab");
+        Opp("Amy"); Opp("Bob"); Opp("Cam");
         var b = Browser.LogIn(u);
         b.PostBack("igDGOpportunity", "sort:1");
-        Order(b.Html, "Abe " + u, "Bob " + u, "Cab " + u);
+        Order(b.Html, "Amy " + u, "Bob " + u, "Cam " + u);
         b.PostBack("igDGOpportunity", "sort:1");
-        Order(b.Html, "Cab " + u, "Bob " + u, "Abe " + u);
-        b.Post(new Dictionary<string, string> { { "__EVENTTARGET", "igDGOpportunity" }, { "__EVENTARGUMENT", "filter" }, { "igDGOpportunity$f1", "ab" } });
+        Order(b.Html, "Cam " + u, "Bob " + u, "Amy " + u);
+        b.Post(new Dictionary<string, string> { { "__EVENTTARGET", "igDGOpportunity" }, { "__EVENTARGUMENT", "filter" }, { "igDGOpportunity$f1", "am" } });
         foreach (var page in new[] { "", "Marcon.aspx", "OpportunityFS.aspx" })
         {
             string g = Grid(page == "" ? b.Html : b.Get(page), "igDGOpportunity");
-            Order(g, "Cab " + u, "Abe " + u);
+            Order(g, "Cam " + u, "Amy " + u);
             Assert.DoesNotContain("Bob " + u, g);
         }
     }
