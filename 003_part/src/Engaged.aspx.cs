@@ -832,7 +832,6 @@ public partial class Engaged : System.Web.UI.Page
 
     protected void UpdateLeadDetails()
     {
-        txtOppNotes.Text = Convert.ToString(txtOppNotes.Text);
         if (ViewState["PId"] != null)
         {
             int DispID = int.Parse(ViewState["PId"].ToString());
