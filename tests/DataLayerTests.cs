@@ -1,6 +1,9 @@
 using System;
+using System.Collections;
 using System.Data;
+using System.Data.SqlClient;
 using BrabeRel;
+using Infragistics.Web.UI.GridControls;
 using Xunit;
 
 public class DataLayerTests
@@ -62,6 +65,7 @@ public class DataLayerTests
             Db.Exec("INSERT INTO UserGroupTbl (UserID, GroupID) VALUES (@u, @g)", "@u", u, "@g", u == m ? 1 : 4);
         }
         Db.Exec("INSERT INTO LeadTbl (LeadID, Closer) VALUES (@id, @c)", "@id", lead, "@c", c);
+        Db.Exec("INSERT INTO OpportunityTbl (OpportunityID, LeadID, PresentationID, UserId, Closer) VALUES (@id, @id, 1, @m, @m)", "@id", lead, "@m", m);
         DataSet ds;
         Assert.Equal("Success", new CallCenter().SelectUsers(m, out ds));
         Assert.Equal(2, ds.Tables["tblUser"].Rows.Count);
@@ -73,6 +77,10 @@ public class DataLayerTests
         Assert.False(b);
         Assert.Equal("Success", new Lead().GetCloserbyLeadID(lead, out s));
         Assert.Equal(c, s);
+        // The lead's details give the opportunity's closer, not the lead's own.
+        Hashtable details;
+        Assert.Equal("Success", new Lead().GetLeadAllDetails(lead, out details));
+        Assert.Equal(m, details["Closer"]);
         string[] dst;
         var crm = Db.Table("SELECT DSTOn, DSTOff FROM CRM").Rows[0];
         Assert.Equal("Success", new CallCenter().GetUnitedStatesDSTDates(out dst));
@@ -119,6 +127,9 @@ public class DataLayerTests
         ol.UserOnline(u);
         Assert.True(ol.IsOnlineUser(u));
         Assert.Equal("123", Db.Scalar("SELECT ExtraField1 FROM UsersOnLine WHERE UserName = @u", "@u", u));
+        var grid = new WebDataGrid();
+        ol.UsersOnlineList(ref grid);
+        Assert.True(((SqlDataReader)grid.DataSource).IsClosed);
         ol.DeActivateUser(u);
         Assert.False(ol.IsOnlineUser(u));
         Assert.Equal(u, ol.GetNextAvelabelLogin());

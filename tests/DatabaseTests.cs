@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Reflection;
 using Xunit;
 
 // The rules of the schema that the data layer rests on, through the data layer's own classes.
@@ -51,5 +52,7 @@ public class DatabaseTests
         int c;
         opportunity.GetCRMInsertId(out c);
         Assert.Equal(int.Parse(b) + 1, c);
+        var dbcon = (BrabeRel.DBConnection)typeof(BrabeRel.Opportunity).GetField("dbcon", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(opportunity);
+        Assert.Equal(ConnectionState.Closed, dbcon.sqlCon.State);
     }
 }

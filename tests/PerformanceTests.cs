@@ -67,10 +67,12 @@ public class PerformanceTests
     }
 
     [Fact]
-    public void PrintSalesAndTestPagesOpen()
+    public void PagesOpenWithoutALogIn()
     {
         var b = new Browser();
         Assert.Contains("id=\"blSaleToAddress\"", b.Get("PrintSales.aspx"));
         Assert.Contains("name=\"Button1\"", b.Get("test.aspx"));
+        foreach (var page in new[] { "Performancereports.aspx", "Performance.aspx", "PerformanceByCloser.aspx" })
+            Assert.Contains("id=\"btnLogout\"", b.Get(page));
     }
 }

@@ -61,14 +61,21 @@ public class ScheduleTests
         }
     }
 
+    // Each added activity takes the key after the largest one, though the marketer's rows come with
+    // Bob's first and then Cy's, one below it; the first added stays through the second's postback.
     [Fact]
-    public void AddedActivityTakesTheKeyAfterTheLastAppointment()
+    public void AddedActivitiesTakeTheKeysAfterTheLargestAndStay()
     {
+        Db.Exec("INSERT INTO LeadTbl (LeadID, FirstName, LastName) VALUES (@l, 'Cy', @n)", "@l", leadB + 1, "@n", last);
+        Db.Exec("INSERT INTO OpportunityTbl (OpportunityID, LeadID, PresentationID, UserId, DispositionID, ReasonID, CallbackOn) VALUES (@o, @l, 1, @m, 3, 7, @on)",
+            "@o", opp7 - 1, "@l", leadB + 1, "@m", m, "@on", new DateTime(DateTime.Today.Year, DateTime.Today.Month, 17, 15, 0, 0));
         foreach (var page in new Dictionary<string, int> { { CloserPage, opp8 }, { "WebSchMarketer.aspx?LeadId=" + leadB, opp7 }, { "MarketerSchedule.aspx?OId=" + opp7, opp7 } })
         {
             b.Get(page.Key);
-            b.Click("WebMonthView1", "Add", new Dictionary<string, string> { { "WebMonthView1$date", DateTime.Today.ToString("yyyy-MM-20") }, { "WebMonthView1$time", "09:30" }, { "WebMonthView1$subject", "Demo" } });
+            foreach (var day in new[] { "20", "21" })
+                b.Click("WebMonthView1", "Add", new Dictionary<string, string> { { "WebMonthView1$date", DateTime.Today.ToString("yyyy-MM-" + day) }, { "WebMonthView1$time", "09:30" }, { "WebMonthView1$subject", "Demo" } });
             Assert.Matches(">20<div data-key=\"" + (page.Value + 1) + "\">\\s*9:30 AM Demo\\s*</div></td>", b.Html);
+            Assert.Matches(">21<div data-key=\"" + (page.Value + 2) + "\">\\s*9:30 AM Demo\\s*</div></td>", b.Html);
             Assert.Contains("data-key=\"" + page.Value + "\"", b.Html);
         }
     }

@@ -76,6 +76,14 @@ public class VendorTests
         Assert.Same(made, prefs[0]);
         Assert.Same(info, prefs.Owner);
         Assert.Throws<NotSupportedException>(() => prefs.CreateObjectType(1));
+
+        // A binding is persisted when any one member names a column other than its own default.
+        foreach (var member in new[] { "StatusMember", "ResourceKeyMember", "RecurrencePatternMember", "VarianceKeyMember" })
+        {
+            var binding = new WebScheduleGenericDataProvider().AppointmentBinding;
+            typeof(AppointmentBinding).GetProperty(member).SetValue(binding, "Own" + member);
+            Assert.True((bool)typeof(AppointmentBinding).GetMethod("ShouldSerialize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(binding, null), member);
+        }
     }
 
     [Fact]

@@ -39,6 +39,8 @@ public class UsersOnLine
 
         gvUserList.DataSource = Reader;
         gvUserList.DataBind();
+        Reader.Close();
+        db.CloseConnection();
 
 
 
@@ -108,9 +110,9 @@ public class UsersOnLine
                       "  ,null)                        ";
 
 
+        DBConnection db = new DBConnection();
         try
         {
-            DBConnection db = new DBConnection();
             db.OpenConnection();
 
             SqlCommand cmd1 = new SqlCommand(SQL, db.sqlCon);
@@ -123,6 +125,7 @@ public class UsersOnLine
         }
         catch (Exception e)
         {
+            db.CloseConnection();
             String temp = "Error: " + e.ToString();
         }
 
@@ -141,9 +144,9 @@ public class UsersOnLine
               " WHERE ( UserName = @UserName)";
 
 
+        DBConnection db = new DBConnection();
         try
         {
-            DBConnection db = new DBConnection();
             db.OpenConnection();
 
             db.sqlCom = new SqlCommand(SQL, db.sqlCon);
@@ -164,6 +167,7 @@ public class UsersOnLine
         }
         catch (Exception e)
         {
+            db.CloseConnection();
             String temp = "Error: " + e.ToString();
         }
 
@@ -181,9 +185,9 @@ public class UsersOnLine
               " WHERE ( UserName = @UserName and  Online=1)";
 
 
+        DBConnection db = new DBConnection();
         try
         {
-            DBConnection db = new DBConnection();
             db.OpenConnection();
 
             db.sqlCom = new SqlCommand(SQL, db.sqlCon);
@@ -204,6 +208,7 @@ public class UsersOnLine
         }
         catch (Exception e)
         {
+            db.CloseConnection();
             String temp = "Error: " + e.ToString();
         }
 
@@ -221,9 +226,9 @@ public class UsersOnLine
               " WHERE (Online=0) order by UserName";
 
 
+        DBConnection db = new DBConnection();
         try
         {
-            DBConnection db = new DBConnection();
             db.OpenConnection();
 
             db.sqlCom = new SqlCommand(SQL, db.sqlCon);
@@ -243,6 +248,7 @@ public class UsersOnLine
         }
         catch (Exception e)
         {
+            db.CloseConnection();
             String temp = "Error: " + e.ToString();
         }
 
@@ -262,9 +268,9 @@ public class UsersOnLine
     {
 
         string SQL = "";
+        DBConnection db = new DBConnection();
         try
         {
-            DBConnection db = new DBConnection();
             SQL =
               "update [dbo].[UsersOnLine] " +
                 " set User_ID = @User_ID" +
@@ -300,6 +306,7 @@ public class UsersOnLine
         }
         catch (SqlException e)
         {
+            db.CloseConnection();
             String temp = "Error: " + e.ToString();
         }
 
@@ -311,9 +318,9 @@ public class UsersOnLine
     {
 
         string SQL = "";
+        DBConnection db = new DBConnection();
         try
         {
-            DBConnection db = new DBConnection();
             SQL =
                 "update [dbo].[UsersOnLine] set  [Online]=0 where  UserName = @UserName";
 
@@ -325,6 +332,7 @@ public class UsersOnLine
         }
         catch (SqlException e)
         {
+            db.CloseConnection();
             String temp = "Error: " + e.ToString();
         }
 

@@ -284,11 +284,11 @@ public partial class Marcon : System.Web.UI.Page
 
     protected void Sorting_ColumnSorted(object sender, SortingEventArgs e)
     {
-        Session["OppSortedColumnKey"] = igDGOpportunity.Behaviors.Sorting.SortedColumns[0].ColumnKey;
-        Session["OppSortedColumnDirection"] = igDGOpportunity.Behaviors.Sorting.SortedColumns[0].SortDirection;
-
         if (e.SortedColumns.Count > 0)
         {
+            Session["OppSortedColumnKey"] = igDGOpportunity.Behaviors.Sorting.SortedColumns[0].ColumnKey;
+            Session["OppSortedColumnDirection"] = igDGOpportunity.Behaviors.Sorting.SortedColumns[0].SortDirection;
+
             SortedColumnInfo sortedColumnInfo = e.SortedColumns[0];
 
             // Get the HeaderText of the sorted column, you can use this to figure what column is sorted

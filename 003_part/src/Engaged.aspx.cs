@@ -1337,13 +1337,13 @@ public partial class Engaged : System.Web.UI.Page
     {
         DataSet ds = Session["ds"] as DataSet;
         int count = ds.Tables["Appointments"].Rows.Count;
-        int r = (int)ds.Tables["Appointments"].Rows[count - 1][0];
+        int r = count > 0 ? (int)ds.Tables["Appointments"].Compute("MAX(ID)", "") : 0;
         e.Activity.DataKey = r + 1;
     }
 
     protected void WebScheduleInfo1_VarianceAdding(object sender, CancelableActivityEventArgs e)
     {
-        e.Activity.DataKey = new Random().Next();
+        e.Activity.DataKey = new Random(Guid.NewGuid().GetHashCode()).Next();
     }
 
     protected void WebScheduleInfo1_ActivityAdded(object sender, ActivityEventArgs e)

@@ -54,14 +54,14 @@ public class MarketerSchedule : System.Web.UI.Page
         DataSet _tempDataSet;
         _tempDataSet = Session["ds"] as DataSet;
         int count = _tempDataSet.Tables["Appointments"].Rows.Count;
-        int lastID = count > 0 ? (int)_tempDataSet.Tables["Appointments"].Rows[count - 1][0] : 0;
+        int lastID = count > 0 ? (int)_tempDataSet.Tables["Appointments"].Compute("MAX(ID)", "") : 0;
         (e.Activity).DataKey = lastID+1;
 
     }
 
     protected void WebScheduleInfo1_VarianceAdding(object sender, CancelableActivityEventArgs e)
     {
-        (e.Activity).DataKey = new Random().Next();
+        (e.Activity).DataKey = new Random(Guid.NewGuid().GetHashCode()).Next();
 
     }
 
@@ -73,7 +73,7 @@ public class MarketerSchedule : System.Web.UI.Page
     {
 
         WebScheduleGenericDataProvider1.AppointmentBinding.DataKeyMember = "ID";
-        WebScheduleGenericDataProvider1.AppointmentBinding.RecurrenceKeyMember = "ResourceKey";
+        WebScheduleGenericDataProvider1.AppointmentBinding.RecurrenceKeyMember = "RecurrenceID";
         WebScheduleGenericDataProvider1.AppointmentBinding.DataMember = "Appointments";
 
         WebScheduleGenericDataProvider1.ResourceBinding.DataKeyMember = "ID";
@@ -138,7 +138,7 @@ public class MarketerSchedule : System.Web.UI.Page
             string APPTime = ApppDate + " " + drMarketerappoinments["TimeByLeadZone"].ToString().Trim();
             DateTime AppDateTime = Convert.ToDateTime(APPTime);
 
-            appointments.Rows.Add(CreateAppointment(Convert.ToInt32(drMarketerappoinments["ID"].ToString()), AppDateTime, 30,
+            appointments.Rows.Add(CreateAppointment(Convert.ToInt32(drMarketerappoinments["ID"].ToString()), AppDateTime, 30 * 60,
                    drMarketerappoinments["Lead"].ToString(), "", "", false));
 
 
@@ -149,7 +149,7 @@ public class MarketerSchedule : System.Web.UI.Page
         ds.Tables.Add(appointments);
         ds.Tables.Add(resourcesTable);
 
-        Session["ds"] = ds;
+        if (!IsPostBack || Session["ds"] == null) Session["ds"] = ds;
 
         WebScheduleGenericDataProvider1.ActivityDataSource = this.Session["ds"];
         WebScheduleGenericDataProvider1.ResourceDataSource = this.Session["ds"];

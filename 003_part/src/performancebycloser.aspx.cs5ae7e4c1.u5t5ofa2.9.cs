@@ -28,13 +28,13 @@ public partial class PerformanceByCloser : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
 
-        // All three loaders read the user id from session; a request without "UserID" set fails
-        // here before anything binds.
-        LoadChart(Session["UserID"].ToString());
-        LoadSummaryGrid(Session["UserID"].ToString());
+        // All three loaders read the user id from session; a request without "UserID" set loads
+        // them for the empty id, as the other pages do.
+        LoadChart(Session["UserID"] == null ? "" : Session["UserID"].ToString());
+        LoadSummaryGrid(Session["UserID"] == null ? "" : Session["UserID"].ToString());
         // Session keys are case-insensitive by default, so "UserId" here reads the same value as
         // "UserID" above.
-        GetTeamNews(Session["UserId"].ToString());
+        GetTeamNews(Session["UserId"] == null ? "" : Session["UserId"].ToString());
     }
 
     private void LoadSummaryGrid(string UserID)

@@ -91,9 +91,9 @@ public partial class WebSch : System.Web.UI.Page
     {
         DataSet ds = Session["ds"] as DataSet;
         int rowsCount = ds.Tables["Appointments"].Rows.Count;
-        // The new key is one more than the ID of the last row, not the largest ID. Example: rows
-        // with IDs 5, 9, 7 give 8, which can match an ID already there.
-        int ID = rowsCount > 0 ? (int)ds.Tables["Appointments"].Rows[rowsCount - 1][0] : 0;
+        // The new key is one more than the largest ID, whatever the order of the rows. Example:
+        // rows with IDs 5, 9, 7 give 10.
+        int ID = rowsCount > 0 ? (int)ds.Tables["Appointments"].Compute("MAX(ID)", "") : 0;
         e.Activity.DataKey = ID+1;
     }
 
@@ -102,8 +102,9 @@ public partial class WebSch : System.Web.UI.Page
 
     protected void WebScheduleInfo1_VarianceAdding(object sender, CancelableActivityEventArgs e)
     {
-        // Variance keys are random ints, so two variances can get the same key.
-        Random rnd = new Random();
+        // Variance keys are random ints, so two variances can get the same key. The seed comes
+        // from a new Guid, not the clock, so generators made in the same instant differ.
+        Random rnd = new Random(Guid.NewGuid().GetHashCode());
 
         e.Activity.DataKey = rnd.Next();
     }
@@ -154,8 +155,7 @@ public partial class WebSch : System.Web.UI.Page
         string UserName;
         globalCore.result = "";
         globalCore.result = UserCore.GetUserName(UserId, out UserName);
-        // UserName is looked up, but the id passed in is what gets returned.
-        return UserId;
+        return UserName;
     }
 
 
@@ -208,15 +208,17 @@ public partial class WebSch : System.Web.UI.Page
             string time = date + " " + row["TimeByLeadZone"].ToString().Trim();
             DateTime date2 = Convert.ToDateTime(time);
 
-            // Every appointment is given a fixed length of 30 and takes the lead as its subject.
-            tableActivities.Rows.Add(CreateAppointment(Convert.ToInt32(row["ID"].ToString()), date2, 30, row["Lead"].ToString(), "",  "", false));
+            // Every appointment is given a fixed length of 30 minutes (the duration is in seconds)
+            // and takes the lead as its subject.
+            tableActivities.Rows.Add(CreateAppointment(Convert.ToInt32(row["ID"].ToString()), date2, 30 * 60, row["Lead"].ToString(), "",  "", false));
         }
         
         ds.Tables.Add(tableActivities);
         ds.Tables.Add(tableResources);
 
-        // The dataset is kept in session because ActivityAdding reads it there to pick new keys.
-        Session["ds"] = ds;
+        // The dataset is kept in session because ActivityAdding reads it there to pick new keys;
+        // a postback keeps the one there, with the activities added since.
+        if (!IsPostBack || Session["ds"] == null) Session["ds"] = ds;
 
         // All three providers point at the same dataset, and each picks its table by name.
         WebScheduleGenericDataProvider1.ActivityDataSource = Session["ds"];

@@ -215,16 +215,14 @@ public partial class OpportunityFS : System.Web.UI.Page
     }
 
     /// <summary>
-    /// The first sorted column is stored for later loads; SortedColumns[0] is read before the Count
-    /// check, so it has to hold at least one entry.
+    /// The first sorted column is stored for later loads, when there is one.
     /// </summary>
     protected void Sorting_ColumnSorted(object sender, Infragistics.Web.UI.GridControls.SortingEventArgs e)
     {
-        Session["OppSortedColumnKey"] = igDGOpportunity.Behaviors.Sorting.SortedColumns[0].ColumnKey;
-        Session["OppSortedColumnDirection"] = igDGOpportunity.Behaviors.Sorting.SortedColumns[0].SortDirection;
-
         if (e.SortedColumns.Count > 0)
         {
+            Session["OppSortedColumnKey"] = igDGOpportunity.Behaviors.Sorting.SortedColumns[0].ColumnKey;
+            Session["OppSortedColumnDirection"] = igDGOpportunity.Behaviors.Sorting.SortedColumns[0].SortDirection;
             SortedColumnInfo info = e.SortedColumns[0];
             string SortedColumnName = igDGOpportunity.Columns[info.ColumnKey].Header.Text;
 

@@ -32,10 +32,10 @@ public partial class Performance : System.Web.UI.Page
     {
         // Reads "UserID", while the rest of the page uses "UserId"; session keys do not care about
         // case, so both refer to the same value.
-        LoadChart(Session["UserID"].ToString());
-        LoadSummaryGrid(Session["UserID"].ToString());
+        LoadChart(Session["UserID"] == null ? "" : Session["UserID"].ToString());
+        LoadSummaryGrid(Session["UserID"] == null ? "" : Session["UserID"].ToString());
 
-        GetTeamNews(Session["UserId"].ToString());
+        GetTeamNews(Session["UserId"] == null ? "" : Session["UserId"].ToString());
         lblMarketer.Text = GetUserFullName(Session["UserId"] == null ? "" : Session["UserId"].ToString());
         lblTeam.Text = GetUserTeam(Session["UserId"] == null ? "" : Session["UserId"].ToString());
         lblCallCenter.Text = GetUserCallCentre(Session["UserId"] == null ? "" : Session["UserId"].ToString());

@@ -24,21 +24,20 @@ public partial class Performancereports : System.Web.UI.Page
     protected string TeamNews;
    
     /// <summary>
-    /// Runs on every request, postbacks included. Session["UserId"] is dereferenced here and in
-    /// GetTeamNews before the null-guarded label calls below, so a missing session id throws here
-    /// and those guards never get the chance to apply.
+    /// Runs on every request, postbacks included. A missing session id is read as the empty id
+    /// here, as in the label calls below.
     /// </summary>
     protected void Page_Load(object sender, EventArgs e)
     {
         //Check User Group
-        if (!IsUserCloser(Session["UserId"].ToString()))
+        if (!IsUserCloser(Session["UserId"] == null ? "" : Session["UserId"].ToString()))
         {
             // Non-closers get the Closer control hidden; closers keep whatever visibility the
             // markup gives it.
             Closer.Visible = false;
         }
 
-        GetTeamNews(Session["UserId"].ToString());
+        GetTeamNews(Session["UserId"] == null ? "" : Session["UserId"].ToString());
          lblMarketer.Text = GetUserFullName(Session["UserId"] == null ? "" : Session["UserId"].ToString());
         lblTeam.Text = GetUserTeam(Session["UserId"] == null ? "" : Session["UserId"].ToString());
         lblCallCenter.Text = GetUserCallCentre(Session["UserId"] == null ? "" : Session["UserId"].ToString());

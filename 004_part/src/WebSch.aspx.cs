@@ -54,7 +54,7 @@ public partial class WebSch : System.Web.UI.Page
 			// Convert.ToDateTime throws.
 			string strct = strcb + " " + r["TimeByLeadZone"].ToString().Trim();
 			DateTime dtnewtime = Convert.ToDateTime(strct);
-			table1.Rows.Add(CreateAppointment(Convert.ToInt32(r["ID"].ToString()), dtnewtime, 30, r["Lead"].ToString(), "", "", false));
+			table1.Rows.Add(CreateAppointment(Convert.ToInt32(r["ID"].ToString()), dtnewtime, 30 * 60, r["Lead"].ToString(), "", "", false));
 		}
 		// Add appointments to the table
 		// row to be displayed in the month view

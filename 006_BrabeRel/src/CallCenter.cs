@@ -61,9 +61,10 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     CCNews = "";
-                    // Errors return the bare exception message with no "Failure: " prefix, and the
-                    // connection is left open.
+                    // Errors close the connection and return the bare exception message with no
+                    // "Failure: " prefix.
                     return ex.Message.ToString();
                 }
             }
@@ -105,6 +106,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     TeamNews = "";
                     return ex.Message.ToString();
                 }
@@ -150,6 +152,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     // Failures return a null DataSet, while success with no rows returns an empty
                     // table named tblUser.
                     resultds = null;
@@ -199,6 +202,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     STime = "";
                     return ex.Message.ToString();
                 }
@@ -247,6 +251,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     ETime = "";
                     return ex.Message.ToString();
                 }
@@ -292,6 +297,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     ETime = "";
                     return ex.Message.ToString();
                 }
@@ -337,6 +343,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     STime = "";
                     return ex.Message.ToString();
                 }
@@ -381,6 +388,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     ETime = "";
                     return ex.Message.ToString();
                 }
@@ -426,6 +434,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     ZipCode = "";
                     return ex.Message.ToString();
                 }
@@ -474,6 +483,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     // Cleared again so a partial read does not leave one date filled.
                     DSTdates[0] = "";
                     DSTdates[1] = "";
@@ -519,6 +529,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     resultds = null;
                     return ex.Message.ToString();
                 }
@@ -563,6 +574,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     DSTOn = "";
                     return ex.Message.ToString();
                 }
@@ -607,6 +619,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     DSTOff = "";
                     return ex.Message.ToString();
                 }
@@ -655,6 +668,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     timeOut = 2;
                     return ex.Message.ToString();
                 }

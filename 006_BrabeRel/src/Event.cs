@@ -46,6 +46,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     reason = "";
                     return ex.Message.ToString();
                 }
@@ -92,6 +93,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     resultds = null;
                     return ex.Message.ToString();
                 }
@@ -146,6 +148,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     resulthash = null;
                     return ex.Message.ToString();
                 }

@@ -62,14 +62,15 @@ namespace BrabeRel
                         resulthash.Add("Marketer", dbcon.sqlDr["Marketer"].ToString());
 	                }
                 // The reader has to be closed before the connection is closed. An exception above
-                // skips both closes and leaves the shared dbcon connection open for the next call
-                // on this object.
+                // skips both closes, and the catch closes the connection, which closes the reader
+                // with it.
                 dbcon.sqlDr.Close();
                 globalobj.retstring = dbcon.CloseConnection();
                 return globalobj.retstring; 
             }
             catch (Exception ex)
             { 
+                dbcon.CloseConnection();
                 resulthash = null;
                 return ex.Message.ToString(); 
             }
@@ -102,7 +103,9 @@ namespace BrabeRel
                 if (dbcon.sqlDr.Read())
                 {
                     resulthash.Add("Name", dbcon.sqlDr["Name"].ToString());
-                    resulthash.Add("Closer", dbcon.sqlDr["Closer"].ToString());
+                    // * already holds LeadTbl's own Closer, which the name would find first, so
+                    // the ISNULL alias is read by its place, fourth from the end.
+                    resulthash.Add("Closer", dbcon.sqlDr[dbcon.sqlDr.FieldCount - 4].ToString());
                     resulthash.Add("LeadZone", dbcon.sqlDr["LeadZone"].ToString());
                     resulthash.Add("LeadTime", dbcon.sqlDr["LeadTime"].ToString());
                     resulthash.Add("Marketer", dbcon.sqlDr["Marketer"].ToString());
@@ -160,6 +163,7 @@ namespace BrabeRel
             }
             catch (Exception ex)
             {
+                dbcon.CloseConnection();
                 resulthash = null;
                 return ex.Message.ToString();
             }
@@ -198,6 +202,7 @@ namespace BrabeRel
             }
             catch (Exception ex)
             { 
+                dbcon.CloseConnection();
                 result = 0; 
                 return ex.Message.ToString(); 
             }
@@ -236,6 +241,7 @@ namespace BrabeRel
             }
             catch (Exception ex)
             { 
+                dbcon.CloseConnection();
                 ClientId = null;
                 return ex.Message.ToString(); 
             }
@@ -269,6 +275,7 @@ namespace BrabeRel
             }
             catch (Exception ex)
             {
+                dbcon.CloseConnection();
                 result = 0;
                 return ex.Message.ToString();
             }
@@ -299,6 +306,7 @@ namespace BrabeRel
             }
             catch (Exception ex)
             {
+                dbcon.CloseConnection();
                 result = 0;
                 return ex.Message.ToString();
             }
@@ -330,6 +338,7 @@ namespace BrabeRel
             }
             catch (Exception ex)
             {
+                dbcon.CloseConnection();
                 result = 0;
                 return ex.Message.ToString();
             }
@@ -366,6 +375,7 @@ namespace BrabeRel
             }
             catch (Exception ex)
             { 
+                dbcon.CloseConnection();
                 Closer = null;
                 return ex.Message.ToString(); 
             }

@@ -92,6 +92,7 @@ namespace BrabeRel
 				}
 				catch (Exception ex)
 				{
+					dbcon.CloseConnection();
 					resultds = null;
 					return ex.Message.ToString();
 				}
@@ -130,6 +131,7 @@ namespace BrabeRel
 				}
 				catch (Exception ex)
 				{
+					dbcon.CloseConnection();
 					TOps = 0;
 					return ex.Message.ToString();
 				}
@@ -171,6 +173,7 @@ namespace BrabeRel
 				}
 				catch (Exception ex)
 				{
+					dbcon.CloseConnection();
 					resultds = null;
 					return ex.Message.ToString();
 				}
@@ -211,6 +214,7 @@ namespace BrabeRel
 				}
 				catch (Exception ex)
 				{
+					dbcon.CloseConnection();
 					TCallBacks = 0;
 					return ex.Message.ToString();
 				}
@@ -247,6 +251,7 @@ namespace BrabeRel
 				}
 				catch (Exception ex)
 				{
+					dbcon.CloseConnection();
 					PresID = 0;
 					return ex.Message.ToString();
 				}
@@ -285,6 +290,7 @@ namespace BrabeRel
 				}
 				catch (Exception ex)
 				{
+					dbcon.CloseConnection();
 					CallbackOn = DateTime.MinValue;
 					return ex.Message.ToString();
 				}
@@ -324,6 +330,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     OfferF = "";
                     return ex.Message.ToString();
                 }
@@ -361,6 +368,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     ClientN = "";
                     return ex.Message.ToString();
                 }
@@ -396,6 +404,7 @@ namespace BrabeRel
 				}
 				catch (Exception ex)
 				{
+					dbcon.CloseConnection();
 					Notes = "";
 					return ex.Message.ToString();
 				}
@@ -430,6 +439,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     LeadId = 0;
                     return ex.Message.ToString();
                 }
@@ -465,6 +475,7 @@ namespace BrabeRel
 				}
 				catch (Exception ex)
 				{
+					dbcon.CloseConnection();
 					Label = null;
 					return ex.Message.ToString();
 				}
@@ -503,6 +514,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     CustId = null;
                     return ex.Message.ToString();
                 }
@@ -518,9 +530,9 @@ namespace BrabeRel
         /// Closes out an opportunity with a sale amount. CallbackOn is always cleared here. Status
         /// is written to the Active column. result is the number of rows changed: 0 means the id
         /// was not found, and 0 is also returned on failure. Amount is written into the SQL text
-        /// using its ToString form. A null Closer, LastContactedOn or Notes is stored as an empty
-        /// string, and an empty string written to a datetime column becomes 1900-01-01 in SQL
-        /// Server.
+        /// using its invariant-culture ToString form. A null Closer, LastContactedOn or Notes is
+        /// stored as an empty string, and an empty string written to a datetime column becomes
+        /// 1900-01-01 in SQL Server.
         /// </summary>
         public string UpdateOpportunityDetails(int OpportunityId, string Status, int DispositionId, int ReasonId, float Amount, string Closer, string LastContactedOn, string Notes, out int result)
         {
@@ -529,7 +541,7 @@ namespace BrabeRel
             {
                 try
                 {
-                    dbcon.sqlCom = new SqlCommand("Update OpportunityTbl set Active=@Status,CallbackOn=null, DispositionID=" + DispositionId + ", ReasonID=" + ReasonId + ", Amount=" + Amount + ", Closer=@Closer, LastContactedOn=@LastContactedOn, Notes=@Notes where OpportunityID=" + OpportunityId + "", dbcon.sqlCon);
+                    dbcon.sqlCom = new SqlCommand("Update OpportunityTbl set Active=@Status,CallbackOn=null, DispositionID=" + DispositionId + ", ReasonID=" + ReasonId + ", Amount=" + Amount.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", Closer=@Closer, LastContactedOn=@LastContactedOn, Notes=@Notes where OpportunityID=" + OpportunityId + "", dbcon.sqlCon);
                     AddParameter(dbcon.sqlCom, "@Status", Status);
                     AddParameter(dbcon.sqlCom, "@Closer", Closer);
                     AddParameter(dbcon.sqlCom, "@LastContactedOn", LastContactedOn);
@@ -542,6 +554,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     result = 0;
                     return ex.Message.ToString();
                 }
@@ -579,6 +592,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     OpAlert = 0;
                     return ex.Message.ToString();
                 }
@@ -638,6 +652,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     result = 0;
                     return ex.Message.ToString();
                 }
@@ -674,6 +689,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     NextID = "";
                     return ex.Message.ToString();
                 }
@@ -708,6 +724,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     result = 0;
                     return ex.Message.ToString();
                 }
@@ -741,6 +758,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     result = 0;
                     return ex.Message.ToString();
                 }
@@ -777,6 +795,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     result = 0;
                     return ex.Message.ToString();
                 }
@@ -809,10 +828,12 @@ namespace BrabeRel
                     com.Parameters.Add(new SqlParameter("@Code", "CRMTransID"));
 
                     ID = Convert.ToInt32(com.ExecuteScalar());
+                    dbcon.CloseConnection();
                     return "";
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     ID = 0;
                     return ex.Message.ToString();
                 }
@@ -851,6 +872,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     result = 0;
                     return ex.Message.ToString();
                 }
@@ -896,6 +918,7 @@ namespace BrabeRel
 				}
 				catch (Exception ex)
 				{
+					dbcon.CloseConnection();
 					resultds = null;
 					return ex.Message.ToString();
 				}
@@ -933,6 +956,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     result = 0;
                     return ex.Message.ToString();
                 }
@@ -966,6 +990,7 @@ namespace BrabeRel
 				}
 				catch (Exception ex)
 				{
+					dbcon.CloseConnection();
 					resultds = null;
 					return ex.Message.ToString();
 				}
@@ -1000,6 +1025,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     resultds = null;
                     return ex.Message.ToString();
                 }
@@ -1037,6 +1063,7 @@ namespace BrabeRel
 				}
 				catch (Exception ex)
 				{
+					dbcon.CloseConnection();
 					resultds = null;
 					return ex.Message.ToString();
 				}
@@ -1069,6 +1096,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     resultds = null;
                     return ex.Message.ToString();
                 }
@@ -1124,6 +1152,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     resultds = null;
                     return ex.Message.ToString();
                 }
@@ -1179,6 +1208,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     resultds = null;
                     return ex.Message.ToString();
                 }
@@ -1211,6 +1241,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     resultds = null;
                     return ex.Message.ToString();
                 }
@@ -1246,6 +1277,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     resultds = null;
                     return ex.Message.ToString();
                 }
@@ -1280,6 +1312,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     resultds = null;
                     return ex.Message.ToString();
                 }
@@ -1342,6 +1375,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     resultds = null;
                     return ex.Message.ToString();
                 }
@@ -1385,6 +1419,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     resultds = null;
                     return ex.Message.ToString();
                 }
@@ -1417,6 +1452,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     result = 0;
                     return ex.Message.ToString();
                 }
@@ -1448,6 +1484,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     result = 0;
                     return ex.Message.ToString();
                 }

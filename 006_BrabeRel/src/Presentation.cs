@@ -61,6 +61,7 @@ namespace BrabeRel
 
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     script = "";
                     sqlqurytrr = ex.Message.ToString();
                 }
@@ -100,6 +101,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     title = "";
                     sqlqurytrr = ex.Message.ToString();
                 }
@@ -139,6 +141,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     CampaignId = "";
                     sqlqurytrr = ex.Message.ToString();
                 }
@@ -184,6 +187,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     CanSell = false;
                     strSqlquery = ex.Message.ToString();
                 }
@@ -223,6 +227,7 @@ namespace BrabeRel
 
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     script = "";
                     sqlqurytrr = ex.Message.ToString();
                 }
@@ -261,6 +266,7 @@ namespace BrabeRel
 
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     script = "";
                     sqlqurytrr = ex.Message.ToString();
                 }
@@ -299,6 +305,7 @@ namespace BrabeRel
 
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     script = "";
                     sqlqurytrr = ex.Message.ToString();
                 }
@@ -342,6 +349,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     weblink = "";
                     weblinklabel = "";
                     passLeadID = "";

@@ -49,6 +49,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     // On an exception resultdt is null, not an empty table, so callers must check
                     // for null. On success with no matches the table is empty.
                     resultdt = null;
@@ -85,6 +86,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     resultdt = null;
                     sqlqurytrr = ex.Message.ToString();
                 }
@@ -127,6 +129,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     ReasonTitle = null;
                     sqlqurytrr = ex.Message.ToString();
                 }
@@ -170,6 +173,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     ReasonId = 0;
                     sqlqurytrr = ex.Message.ToString();
                 }
@@ -209,6 +213,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     ISConsdierContact = false;
                     sqlqurytrr = ex.Message.ToString();
                 }
@@ -247,6 +252,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     DispositionLabel = null;
                     sqlqurytrr = ex.Message.ToString();
                 }
@@ -288,6 +294,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     DispositionId = 0;
                     sqlqurytrr = ex.Message.ToString();
                 }
@@ -331,6 +338,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     TOps = 0;
                     sqlqurytrr = ex.Message.ToString();
                 }
@@ -379,6 +387,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     TOpsPercent = 0;
                     sqlqurytrr = ex.Message.ToString();
                 }
@@ -422,6 +431,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     TOps = 0;
                     sqlqurytrr = ex.Message.ToString();
                 }
@@ -466,6 +476,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     TOpsPercent = 0;
                     sqlqurytrr = ex.Message.ToString();
                 }

@@ -32,6 +32,7 @@ public class SendEmail
             FilePath = HttpContext.Current.Server.MapPath(FileName);
             StreamReader objStreamReader = File.OpenText(FilePath);
             string readContents = objStreamReader.ReadToEnd();
+            objStreamReader.Close();
             return readContents;
         }
         catch (Exception)
@@ -56,13 +57,13 @@ public class SendEmail
     /// <returns></returns>
     public string SendMail(string From, string To, string CC, string BCC, string AttachmentFilePath, string Subject, string Body, ref int intResult, ref string MailResult)
     {
+        DBConnection dbcon = new DBConnection();
         try
         {
             String SMTPServerlName = null;
             String SMTPEMailAddress = null;
             String SMTPEMailPassword = null;
 
-            DBConnection dbcon = new DBConnection();
             // The status from OpenConnection is ignored. If the open fails, the reader call below
             // throws and the catch handles it.
             dbcon.OpenConnection();
@@ -122,7 +123,12 @@ public class SendEmail
                 SmtpServer.EnableSsl = false;
                 mail.SubjectEncoding = System.Text.Encoding.UTF8;
                 mail.BodyEncoding = System.Text.Encoding.UTF8;
-                SmtpServer.Send(mail);
+                // Disposing the message closes its attachment's file, whether the send succeeds
+                // or fails.
+                using (mail)
+                {
+                    SmtpServer.Send(mail);
+                }
                 MailResult = "Successfull";                
             }
             else
@@ -134,6 +140,7 @@ public class SendEmail
         }
         catch (Exception ex)
         {
+            dbcon.CloseConnection();
             ex.ToString();
             // The exception details are thrown away. Callers see only this fixed text and
             // intResult set to -1.

@@ -37,6 +37,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     CallCenter = "";
                     return ex.Message.ToString();
                 }
@@ -77,6 +78,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     UserName = "";
                     return ex.Message.ToString();
                 }
@@ -116,6 +118,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     Note = "";
                     return ex.Message.ToString();
                 }
@@ -156,6 +159,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     Zone = "";
                     return ex.Message.ToString();
                 }
@@ -195,6 +199,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     FName = "";
                     return ex.Message.ToString();
                 }
@@ -234,6 +239,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     Team = "";
                     return ex.Message.ToString();
                 }
@@ -270,6 +276,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     result = 0;
                     return ex.Message.ToString();
                 }
@@ -325,6 +332,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     resulthash = null;
                     return ex.Message.ToString();
                 }
@@ -353,6 +361,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     result = 0;
                     return ex.Message.ToString();
                 }
@@ -388,6 +397,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     UserTime = "";
                     return ex.Message.ToString();
                 }
@@ -446,6 +456,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     result = 0;
                     return ex.Message.ToString();
                 }
@@ -502,6 +513,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     result = 0;
                     return ex.Message.ToString();
                 }
@@ -544,6 +556,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     status = false;
                     return ex.Message.ToString();
                 }
@@ -584,6 +597,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     IsActive = false;
                     return ex.Message.ToString();
                 }
@@ -622,6 +636,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     GroupId = 0;
                     return ex.Message.ToString();
                 }
@@ -660,6 +675,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     Status = false;
                     return ex.Message.ToString();
                 }
@@ -698,6 +714,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     Status = false;
                     return ex.Message.ToString();
                 }
@@ -737,6 +754,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     TeamID = 0;
                     return ex.Message.ToString();
                 }
@@ -770,6 +788,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     IsAutoEngage = false;
                     return ex.Message.ToString();
                 }
@@ -803,6 +822,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     Zip = "";
                     return ex.Message.ToString();
                 }

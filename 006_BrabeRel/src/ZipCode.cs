@@ -37,6 +37,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     TimeZone = "";
                     return ex.Message.ToString();
                 }
@@ -75,6 +76,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     UTC = 0;
                     return ex.Message.ToString();
                 }
@@ -108,6 +110,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     Status = false;
                     return ex.Message.ToString();
                 }
@@ -147,6 +150,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     City = "";
                     return ex.Message.ToString();
                 }
@@ -185,6 +189,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     State = "";
                     return ex.Message.ToString();
                 }
@@ -223,6 +228,7 @@ namespace BrabeRel
                 }
                 catch (Exception ex)
                 {
+                    dbcon.CloseConnection();
                     DST = "";
                     return ex.Message.ToString();
                 }

@@ -507,6 +507,10 @@ namespace Infragistics.WebUI.Data
 				this.ShouldSerializeReminderIntervalMember() ||
 				this.ShouldSerializeShowTimeAsMember() ||
                 this.ShouldSerializeRecurrenceKeyMember() ||
+                this.ShouldSerializeRecurrencePatternMember() ||
+                this.ShouldSerializeResourceKeyMember() ||
+                this.ShouldSerializeStatusMember() ||
+                this.ShouldSerializeVarianceKeyMember() ||
                 this.ShouldSerializeOriginalStartDateTimeUtcMember() ||
                 this.ShouldSerializeStartDateTimeUtcMember()
 			);

@@ -38,14 +38,14 @@ namespace Infragistics.WebUI.Data {
 		private static string defaultConnectionString {
 			get {
 				if (_defaultConnectionString == null) {
-					Microsoft.Win32.RegistryKey[] rootKeys = new Microsoft.Win32.RegistryKey[] { Microsoft.Win32.Registry.ClassesRoot, Microsoft.Win32.Registry.CurrentUser };
+					Microsoft.Win32.RegistryKey[] rootKeys = new Microsoft.Win32.RegistryKey[] { Microsoft.Win32.Registry.LocalMachine, Microsoft.Win32.Registry.CurrentUser };
 					string installPath = null;
 
 					// Look up the data directory under each root key in turn
 					for (int i = 0; installPath == null && i < rootKeys.Length; i++) {
 						try {
-							// Classes root is tried first and current user second. The loop stops
-							// at the first key found, so a value under classes root wins.
+							// Local machine is tried first and current user second. The loop stops
+							// at the first key found, so a value under local machine wins.
 							using (Microsoft.Win32.RegistryKey key = rootKeys[i].OpenSubKey(_defaultDataDirRegistryLocation)) {
 								if (key != null) {
 									// The key's default (unnamed) value holds the data directory.

@@ -126,12 +126,12 @@ namespace ASP {
             DataSet ds = Session["ds"] as DataSet;
              
              System.Int32  iCount=ds.Tables["Appointments"].Rows.Count; 
-             System.Int32  id = iCount > 0 ? (int)ds.Tables["Appointments"].Rows[iCount-1][0] : 0;
+             System.Int32  id = iCount > 0 ? (int)ds.Tables["Appointments"].Compute("MAX(ID)", "") : 0;
             ((Infragistics.WebUI.Shared.WebDataObject)(e.Activity)).DataKey = id+1;
         }
         
         protected void WebScheduleInfo1_VarianceAdding(object sender, Infragistics.WebUI.WebSchedule.CancelableActivityEventArgs e) {
-            ((Infragistics.WebUI.Shared.WebDataObject)(e.Activity)).DataKey = new System.Random().Next();
+            ((Infragistics.WebUI.Shared.WebDataObject)(e.Activity)).DataKey = new System.Random(System.Guid.NewGuid().GetHashCode()).Next();
         }
         
         protected void WebScheduleInfo1_ActivityAdded(object sender, Infragistics.WebUI.WebSchedule.ActivityEventArgs e) {
@@ -169,7 +169,7 @@ namespace ASP {
             globalCore.result = "";
             String UserName;
             globalCore.result =  UserCore.GetUserName(UserId, out UserName);
-            return UserId;
+            return UserName;
         }
         
         private void ShowSchedule(string UserName, string LeadId) {
@@ -212,14 +212,15 @@ namespace ASP {
                  string shDate = Convert.ToDateTime(row["CallbackOn"]).ToShortDateString();
                  string strCallTime = shDate + " " + row["TimeByLeadZone"].ToString().Trim();
                  DateTime pstTime = Convert.ToDateTime(strCallTime);
-                 dtAppointments.Rows.Add(CreateAppointment(Convert.ToInt32(row["ID"].ToString()), pstTime, 30, row["Lead"].ToString(), "", "", false));
+                 dtAppointments.Rows.Add(CreateAppointment(Convert.ToInt32(row["ID"].ToString()), pstTime, 30 * 60, row["Lead"].ToString(), "", "", false));
              }
             // Add the DataTables to the DataSet.
             ds.Tables.Add(dtAppointments);
             ds.Tables.Add(dtResources);
 
-            // Save the DataSet to session state to be used across postbacks.
-            Session["ds"] = ds;
+            // Save the DataSet to session state to be used across postbacks, which keep the one
+            // there with the activities added since.
+            if (!IsPostBack || Session["ds"] == null) Session["ds"] = ds;
 
             // The ActivityDataSource and 
             // ResourceDataSource properties of WebScheduleDataProvider objects

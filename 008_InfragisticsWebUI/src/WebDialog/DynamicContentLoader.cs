@@ -88,7 +88,7 @@ namespace Infragistics.WebUI.WebDialog
 			
 			// Formatting runs only when arguments are supplied, so a resource holding literal
 			// braces is returned unchanged when called without arguments.
-			if (args != null && args.Length > 0) 
+			if (res != null && args != null && args.Length > 0) 
 			{
 				res = string.Format(res, args);
 			}

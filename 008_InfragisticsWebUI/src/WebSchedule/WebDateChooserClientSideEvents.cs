@@ -349,6 +349,8 @@ namespace Infragistics.WebUI.WebSchedule
 				this.EditKeyDown.Length > 0 ||
 				this.EditKeyUp.Length > 0 ||
 				this.InitializeDateChooser.Length > 0 ||
+				this.InvalidDateEntered.Length > 0 ||
+				this.OnBlur.Length > 0 ||
 				this.TextChanged.Length > 0 ||
 				this.ValueChanged.Length > 0;
 		}

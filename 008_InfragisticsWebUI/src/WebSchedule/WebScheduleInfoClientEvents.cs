@@ -251,16 +251,16 @@ namespace Infragistics.WebUI.WebSchedule
 		}
 
 		/// <summary>
-		/// Only ActivityAdding (index 2 in clientNames) can post back on its own; every other event
+		/// Only ActiveDayChanged (index 1 in clientNames) can post back on its own; every other event
 		/// stays client-side. Renumbering clientNames without updating this index would attach the
 		/// postback to the wrong event.
 		/// </summary>
 		protected override bool IsAutoPostBack(int indexOfClientEventName)
 		{
-			if ( indexOfClientEventName != 2 )
+			if ( indexOfClientEventName != 1 )
 				return false;
 
-			// Whether ActivityAdding posts back is decided from the owning WebScheduleInfo at call
+			// Whether ActiveDayChanged posts back is decided from the owning WebScheduleInfo at call
 			// time, so the same handler name may or may not post back depending on what the owner
 			// has registered. The cast assumes the owner passed to the constructor is a
 			// WebScheduleInfo.

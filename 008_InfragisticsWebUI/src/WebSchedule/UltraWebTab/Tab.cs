@@ -598,6 +598,7 @@ namespace Infragistics.WebUI.WebSchedule.UltraWebTab
 			// The pane settings are read through t.ContentPane, which creates a pane on the source
 			// when it has none.
 			this.BorderColor = t.ContentPane.BorderColor;
+			this.BorderWidth = t.ContentPane.BorderWidth;
 			this.TargetUrl = t.ContentPane.TargetUrl;
 			this.UserControlUrl = t.ContentPane.UserControlUrl;
 			this.BorderStyle = t.ContentPane.BorderStyle;
