@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="ASP.WebSch" %>
+<%@ Page Language="C#" Inherits="ASP.WebSchCloser" %>
 <!DOCTYPE html>
 <html>
 <head runat="server"><title>Closer schedule</title></head>

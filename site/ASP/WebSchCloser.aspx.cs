@@ -17,7 +17,7 @@ namespace ASP {
 
     [global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
-    public class WebSch : global::System.Web.UI.Page, global::System.Web.SessionState.IRequiresSessionState {
+    public class WebSchCloser : global::System.Web.UI.Page, global::System.Web.SessionState.IRequiresSessionState {
         
         private DataSet ds;
         
