@@ -89,11 +89,11 @@ namespace ASP {
              
              System.Int32  iCount=ds.Tables["Appointments"].Rows.Count; 
              System.Int32  id = iCount > 0 ? (int)ds.Tables["Appointments"].Compute("MAX(ID)", "") : 0;
-            ((Infragistics.WebUI.Shared.WebDataObject)(e.Activity)).DataKey = id+1;
+            e.Activity.DataKey = id+1;
         }
         
         protected void WebScheduleInfo1_VarianceAdding(object sender, Infragistics.WebUI.WebSchedule.CancelableActivityEventArgs e) {
-            ((Infragistics.WebUI.Shared.WebDataObject)(e.Activity)).DataKey = new System.Random(System.Guid.NewGuid().GetHashCode()).Next();
+            e.Activity.DataKey = new System.Random(System.Guid.NewGuid().GetHashCode()).Next();
         }
         
         protected void WebScheduleInfo1_ActivityAdded(object sender, Infragistics.WebUI.WebSchedule.ActivityEventArgs e) {
