@@ -87,8 +87,7 @@ namespace ASP {
         protected void WebScheduleInfo1_ActivityAdding(object sender, Infragistics.WebUI.WebSchedule.CancelableActivityEventArgs e) {
             DataSet ds = Session["ds"] as DataSet;
              
-             System.Int32  iCount=ds.Tables["Appointments"].Rows.Count; 
-             System.Int32  id = iCount > 0 ? (int)ds.Tables["Appointments"].Compute("MAX(ID)", "") : 0;
+             System.Int32  id = ds.Tables["Appointments"].Rows.Count > 0 ? (int)ds.Tables["Appointments"].Compute("MAX(ID)", "") : 0;
             e.Activity.DataKey = id+1;
         }
         
