@@ -133,7 +133,7 @@ namespace ASP {
             return UserName;
         }
         
-        private void ShowSchedule(string UserName, string LeadId) {
+        private void ShowSchedule(string CloserId, string LeadId) {
             
             // Create a DataSet object.
             ds = new DataSet("GenericDataProviderSample");
@@ -144,7 +144,7 @@ namespace ASP {
             dtResources.Columns.Add("ResourceName",typeof(string));
             dtResources.Columns.Add("ResourceDescription",typeof(string));
             dtResources.Columns.Add("EmailAddress",typeof(string));
-            dtResources.Rows.Add(new object[] { 1, UserName, "Resource","unassigned@unassigned" });
+            dtResources.Rows.Add(new object[] { 1, CloserId, "Resource","unassigned@unassigned" });
 
             // DataTable to hold appointments
             System.Data.DataTable dtAppointments = new System.Data.DataTable("Appointments");
@@ -166,7 +166,7 @@ namespace ASP {
             dtAppointments.Columns.Add("ResourceKey", typeof(string));
              
              System.Data.DataTable  dt;
-             dt = FillCloserappoinments(LeadId,UserName);
+             dt = FillCloserappoinments(LeadId,CloserId);
              
              foreach(DataRow row in dt.Rows)
              {
