@@ -15,7 +15,6 @@ public class UsersOnLine
     {
         DBConnection db = new DBConnection();
         db.OpenConnection();
-        String temp = db.sqlCon.Database.ToString();
         string SQL = "";
         SQL = @" SELECT [UserName]
                     ,[User_ID]
@@ -123,10 +122,9 @@ public class UsersOnLine
             return "";
 
         }
-        catch (Exception e)
+        catch (Exception)
         {
             db.CloseConnection();
-            String temp = "Error: " + e.ToString();
         }
 
 
@@ -165,10 +163,9 @@ public class UsersOnLine
             db.CloseConnection();
 
         }
-        catch (Exception e)
+        catch (Exception)
         {
             db.CloseConnection();
-            String temp = "Error: " + e.ToString();
         }
 
 
@@ -206,10 +203,9 @@ public class UsersOnLine
             db.CloseConnection();
 
         }
-        catch (Exception e)
+        catch (Exception)
         {
             db.CloseConnection();
-            String temp = "Error: " + e.ToString();
         }
 
 
@@ -246,10 +242,9 @@ public class UsersOnLine
             db.CloseConnection();
 
         }
-        catch (Exception e)
+        catch (Exception)
         {
             db.CloseConnection();
-            String temp = "Error: " + e.ToString();
         }
 
 
@@ -304,10 +299,9 @@ public class UsersOnLine
             db.CloseConnection();
 
         }
-        catch (SqlException e)
+        catch (SqlException)
         {
             db.CloseConnection();
-            String temp = "Error: " + e.ToString();
         }
 
 
@@ -330,10 +324,9 @@ public class UsersOnLine
             cmd1.ExecuteNonQuery();
             db.CloseConnection();
         }
-        catch (SqlException e)
+        catch (SqlException)
         {
             db.CloseConnection();
-            String temp = "Error: " + e.ToString();
         }
 
 
