@@ -60,8 +60,7 @@ public class UsersOnLine
             string vUser_ID = "";
             string vEmail = "";
             string vactivetime ;
-            DateTime now = System.DateTime.Now;
-            vactivetime =now.ToString();
+            vactivetime = System.DateTime.Now.ToString();
             string vrefreshtime = System.DateTime.Now.ToString();
             string vclientip = "";
             string vExtraField1 = "123";
