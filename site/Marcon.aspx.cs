@@ -554,9 +554,7 @@ public partial class Marcon : System.Web.UI.Page
 
         if (DSTOn)
         {
-            DateTime a = dt.AddHours(-1);
-            DateTime b = a.AddHours(-zipUTC);
-            dtUTC = b.ToString("yyyy-MM-dd HH:mm:ss");
+            dtUTC = dt.AddHours(-1).AddHours(-zipUTC).ToString("yyyy-MM-dd HH:mm:ss");
         }
         else
         {
@@ -626,9 +624,7 @@ public partial class Marcon : System.Web.UI.Page
 
         if (DSTOn)
         {
-           DateTime a =dt.AddHours(1);
-           DateTime b =a.AddHours(zipUTC);
-           dtUTC = b.ToString("yyyy-MM-dd HH:mm:ss");
+           dtUTC = dt.AddHours(1).AddHours(zipUTC).ToString("yyyy-MM-dd HH:mm:ss");
         }
         else
         {
