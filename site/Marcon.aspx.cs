@@ -620,17 +620,17 @@ public partial class Marcon : System.Web.UI.Page
         float zipUTC = GetZipCodeUTC(zip);
         bool DSTOn = IsDSTOn(GetDST(zip), GetDSTOn(), GetDSTOff());
 
-        string dtUTC = "";
+        string dtLocal = "";
 
         if (DSTOn)
         {
-           dtUTC = dt.AddHours(1).AddHours(zipUTC).ToString("yyyy-MM-dd HH:mm:ss");
+           dtLocal = dt.AddHours(1).AddHours(zipUTC).ToString("yyyy-MM-dd HH:mm:ss");
         }
         else
         {
-            dtUTC = dt.AddHours(zipUTC).ToString("yyyy-MM-dd HH:mm:ss");
+            dtLocal = dt.AddHours(zipUTC).ToString("yyyy-MM-dd HH:mm:ss");
         }
-        return dtUTC;
+        return dtLocal;
 
     }
 
