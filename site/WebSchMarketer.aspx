@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="WebSch" %>
+<%@ Page Language="C#" Inherits="WebSchMarketer" %>
 <!DOCTYPE html>
 <html>
 <head runat="server"><title>Marketer schedule</title></head>

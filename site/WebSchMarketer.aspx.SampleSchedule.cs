@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 
-public partial class WebSch : System.Web.UI.Page
+public partial class WebSchMarketer : System.Web.UI.Page
 {
 	protected Infragistics.WebUI.WebSchedule.WebScheduleInfo WebScheduleInfo1;
 	protected Infragistics.WebUI.Data.WebScheduleGenericDataProvider WebScheduleGenericDataProvider1;

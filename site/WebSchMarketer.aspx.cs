@@ -12,7 +12,7 @@ using Infragistics.WebUI.WebSchedule;
 using Infragistics.WebUI.Data;
 using Infragistics.WebUI.Shared;
 
-public partial class WebSch : System.Web.UI.Page
+public partial class WebSchMarketer : System.Web.UI.Page
 {
 
     #region CoreObjects
