@@ -24,7 +24,7 @@ public partial class Engaged : System.Web.UI.Page
     CallCenter CCCore = new CallCenter();
     ZipCode ZipCore = new ZipCode();
     Infragistics.WebUI.Data.WebScheduleGenericDataProvider obj1 = new Infragistics.WebUI.Data.WebScheduleGenericDataProvider();
-    Infragistics.WebUI.Data.WebScheduleGenericDataProvider obj2 = new Infragistics.WebUI.Data.WebScheduleGenericDataProvider();
+    Infragistics.WebUI.Data.WebScheduleGenericDataProvider marketerDataProvider = new Infragistics.WebUI.Data.WebScheduleGenericDataProvider();
     Event eventCore = new Event();
     string redirectTo = "";
     protected string CustEmail = "";
@@ -1423,9 +1423,9 @@ public partial class Engaged : System.Web.UI.Page
     protected void WebMonthViewMarketer_Load(object sender, EventArgs e)
     {
         ShowSchedule(Session["UserId"] == null ? "" : Session["UserId"].ToString());
-        obj2.ActivityDataSource = Session["ds"];
-        obj2.ResourceDataSource = Session["ds"];
-        obj2.VarianceDataSource = Session["ds"];
+        marketerDataProvider.ActivityDataSource = Session["ds"];
+        marketerDataProvider.ResourceDataSource = Session["ds"];
+        marketerDataProvider.VarianceDataSource = Session["ds"];
     }
 
     private void ShowSchedule(string strUserID)
