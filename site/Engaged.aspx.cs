@@ -23,7 +23,6 @@ public partial class Engaged : System.Web.UI.Page
     Lead LeadCore = new Lead();
     CallCenter CCCore = new CallCenter();
     ZipCode ZipCore = new ZipCode();
-    Infragistics.WebUI.Data.WebScheduleGenericDataProvider obj1 = new Infragistics.WebUI.Data.WebScheduleGenericDataProvider();
     Infragistics.WebUI.Data.WebScheduleGenericDataProvider marketerDataProvider = new Infragistics.WebUI.Data.WebScheduleGenericDataProvider();
     Event eventCore = new Event();
     string redirectTo = "";

@@ -24,7 +24,6 @@ public class MarketerSchedule : System.Web.UI.Page
     BrabeRel.CallCenter CCCore = new BrabeRel.CallCenter();
     BrabeRel.ZipCode ZipCore = new BrabeRel.ZipCode();
     BrabeRel.Event eventCore = new BrabeRel.Event();
-    WebScheduleGenericDataProvider obj1 = new WebScheduleGenericDataProvider();
     private DataSet ds;
 
     protected Infragistics.WebUI.WebSchedule.WebScheduleInfo WebScheduleInfo1;
