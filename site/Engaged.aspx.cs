@@ -119,23 +119,23 @@ public partial class Engaged : System.Web.UI.Page
         {
             foreach (GridRecord record in igDGCallBacks.Rows)
             {
-                listCallback.Add(Convert.ToInt32(((ControlDataItem)record.Items[0]).Value.ToString()));
+                listCallback.Add(Convert.ToInt32(record.Items[0].Value.ToString()));
             }
         }
         if (listOpp.Count == 0)
         {
             foreach (GridRecord record in objGrid.Rows)
             {
-                if (CallBackBeforeTime(Convert.ToInt32(((ControlDataItem)record.Items[0]).Value)) && ChkAutoEngage.Checked)
+                if (CallBackBeforeTime(Convert.ToInt32(record.Items[0].Value)) && ChkAutoEngage.Checked)
                 {
                     continue;
                 }
 
-                if (listCallback.Contains(Convert.ToInt32(((ControlDataItem)record.Items[0]).Value)))
+                if (listCallback.Contains(Convert.ToInt32(record.Items[0].Value)))
                 {
                     continue;
                 }
-                listOpp.Add(Convert.ToInt32(((ControlDataItem)record.Items[0]).Value.ToString()));
+                listOpp.Add(Convert.ToInt32(record.Items[0].Value.ToString()));
             }
         }
 
