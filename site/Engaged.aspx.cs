@@ -473,10 +473,10 @@ public partial class Engaged : System.Web.UI.Page
 
     protected string GetCloserbyLead(int LeadID)
     {
-        string ClientId = "";
+        string CloserId = "";
         globalCore.result = "";
-        globalCore.result = LeadCore.GetCloserbyLeadID(LeadID, out ClientId);
-        return ClientId;
+        globalCore.result = LeadCore.GetCloserbyLeadID(LeadID, out CloserId);
+        return CloserId;
     }
 
     protected string GetUserFullName(string UserId)
@@ -502,10 +502,10 @@ public partial class Engaged : System.Web.UI.Page
 
     protected string GetUserTime(string UserId)
     {
-        string timezone = "";
+        string UserTime = "";
         globalCore.result = "";
-        globalCore.result = UserCore.GetUserTime(UserId, out timezone);
-        return timezone;
+        globalCore.result = UserCore.GetUserTime(UserId, out UserTime);
+        return UserTime;
     }
 
     protected string GetUserCallCentre(string UserId)
@@ -1336,8 +1336,8 @@ public partial class Engaged : System.Web.UI.Page
     {
         DataSet ds = Session["ds"] as DataSet;
         int count = ds.Tables["Appointments"].Rows.Count;
-        int r = count > 0 ? (int)ds.Tables["Appointments"].Compute("MAX(ID)", "") : 0;
-        e.Activity.DataKey = r + 1;
+        int lastID = count > 0 ? (int)ds.Tables["Appointments"].Compute("MAX(ID)", "") : 0;
+        e.Activity.DataKey = lastID + 1;
     }
 
     protected void WebScheduleInfo1_VarianceAdding(object sender, CancelableActivityEventArgs e)
