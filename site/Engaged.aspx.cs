@@ -1364,7 +1364,7 @@ public partial class Engaged : System.Web.UI.Page
             return new DataTable(); ;
         }
     }
-    public DataTable FillMarketerappoinments(string LeadID, string CloserID)
+    public DataTable FillMarketerappoinments(string LeadID, string MarketerID)
     {
         globalCore.result = "";
         globalCore.dsglobal = null;

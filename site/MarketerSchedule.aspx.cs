@@ -156,7 +156,7 @@ public class MarketerSchedule : System.Web.UI.Page
     }
 
 
-    public DataTable FillMarketerappoinments(string LeadID,string CloserID)
+    public DataTable FillMarketerappoinments(string LeadID,string MarketerID)
     {
         globalCore.result = "";
         globalCore.dsglobal = null;
