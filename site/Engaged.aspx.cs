@@ -1391,10 +1391,9 @@ public partial class Engaged : System.Web.UI.Page
     }
     protected object[] CreateAppointment(int id, DateTime startDateTime, int appointmentDuration, string appName, string location, string appDescription, bool allDayEvent)
     {
-        object[] o = new object[16] {
+        return new object[16] {
                     id, startDateTime.ToUniversalTime(), appointmentDuration, appName, allDayEvent, location, appDescription, 1, false, 1
             ,1,Guid.NewGuid().ToString(),"" , null, null, "1"};
-        return o;
     }
     protected void btnShowAppoinment_Click(object sender, EventArgs e)
     {
