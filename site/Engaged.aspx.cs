@@ -11,6 +11,7 @@ using Infragistics.Web.UI.GridControls;
 using BrabeRel;
 using System.Linq;
 using Infragistics.WebUI.WebSchedule;
+using Infragistics.WebUI.WebSchedule.Common;
 using Infragistics.WebUI.Data;
 
 public partial class Engaged : System.Web.UI.Page
@@ -1392,8 +1393,8 @@ public partial class Engaged : System.Web.UI.Page
     protected object[] CreateAppointment(int id, DateTime startDateTime, int appointmentDuration, string appName, string location, string appDescription, bool allDayEvent)
     {
         return new object[16] {
-                    id, startDateTime.ToUniversalTime(), appointmentDuration, appName, allDayEvent, location, appDescription, 1, false, 1
-            ,1,Guid.NewGuid().ToString(),"" , null, null, "1"};
+                    id, startDateTime.ToUniversalTime(), appointmentDuration, appName, allDayEvent, location, appDescription, (int)ActivityStatus.Confirmed, false, (int)ActivityShowTimeAs.Busy
+            ,(int)ActivityImportance.Medium,Guid.NewGuid().ToString(),"" , null, null, "1"};
     }
     protected void btnShowAppoinment_Click(object sender, EventArgs e)
     {

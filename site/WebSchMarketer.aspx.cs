@@ -9,6 +9,7 @@ using System.Web.UI.HtmlControls;
 using BrabeRel;
 using System.Data.SqlClient;
 using Infragistics.WebUI.WebSchedule;
+using Infragistics.WebUI.WebSchedule.Common;
 using Infragistics.WebUI.Data;
 using Infragistics.WebUI.Shared;
 
@@ -74,10 +75,10 @@ public partial class WebSchMarketer : System.Web.UI.Page
         row[6] = appDescription;
         // Status, ShowTimeAs and Importance are set to 1 and reminders are off for every
         // appointment loaded here.
-        row[7] = 1;
+        row[7] = (int)ActivityStatus.Confirmed;
         row[8] = false;
-        row[9] = 1;
-        row[10] = 1;
+        row[9] = (int)ActivityShowTimeAs.Busy;
+        row[10] = (int)ActivityImportance.Medium;
         row[11] = System.Guid.NewGuid().ToString();
         row[12] = "";
         // ResourceKey "1" ties each appointment to the single resource row created with ID 1.
