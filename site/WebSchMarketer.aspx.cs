@@ -207,11 +207,11 @@ public partial class WebSchMarketer : System.Web.UI.Page
             // The callback date is combined with the lead-zone time text. A time value that cannot
             // be parsed makes Convert.ToDateTime throw.
             string time = date + " " + row["TimeByLeadZone"].ToString().Trim();
-            DateTime date2 = Convert.ToDateTime(time);
+            DateTime startDateTime = Convert.ToDateTime(time);
 
             // Every appointment is given a fixed length of 30 minutes (the duration is in seconds)
             // and takes the lead as its subject.
-            tableActivities.Rows.Add(CreateAppointment(Convert.ToInt32(row["ID"].ToString()), date2, 30 * 60, row["Lead"].ToString(), "",  "", false));
+            tableActivities.Rows.Add(CreateAppointment(Convert.ToInt32(row["ID"].ToString()), startDateTime, 30 * 60, row["Lead"].ToString(), "",  "", false));
         }
         
         ds.Tables.Add(tableActivities);
