@@ -165,12 +165,12 @@ public class callbacks : System.Web.UI.Page
 
         if ((IsUserCloser(Session["UserID"].ToString())))
         {
-            (((Infragistics.Web.UI.GridControls.ControlDataField)(e.Row.Items[8].Column))).Hidden = false;
+            e.Row.Items[8].Column.Hidden = false;
         }
 
-        (((Infragistics.Web.UI.GridControls.ControlDataField)(e.Row.Items[11].Column))).Hidden = true;
-        (((Infragistics.Web.UI.GridControls.ControlDataField)(e.Row.Items[10].Column))).Hidden = true;
-        (((Infragistics.Web.UI.GridControls.ControlDataField)(e.Row.Items[9].Column))).Hidden = true;
+        e.Row.Items[11].Column.Hidden = true;
+        e.Row.Items[10].Column.Hidden = true;
+        e.Row.Items[9].Column.Hidden = true;
     }
 
     protected string GetUserFullName(string UserId)
