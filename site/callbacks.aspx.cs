@@ -246,9 +246,7 @@ public class callbacks : System.Web.UI.Page
         string datetimeValue = "";
         if (dstondagain)
         {
-            DateTime now = datetimevalue.AddHours(-1.0);
-            DateTime datetimeutc = now.AddHours((double) - utctimediff);
-            datetimeValue = datetimeutc.ToString("yyyy-MM-dd HH:mm:ss");
+            datetimeValue = datetimevalue.AddHours(-1.0).AddHours((double) - utctimediff).ToString("yyyy-MM-dd HH:mm:ss");
         }
         else
         {
@@ -325,9 +323,7 @@ public class callbacks : System.Web.UI.Page
         string datetimeValue = "";
         if (dstondagain)
         {
-            DateTime now = datetimevalue.AddHours(1.0);
-            DateTime datetimeutc = now.AddHours((double)utctimediff);
-            datetimeValue = datetimeutc.ToString("yyyy-MM-dd HH:mm:ss");
+            datetimeValue = datetimevalue.AddHours(1.0).AddHours((double)utctimediff).ToString("yyyy-MM-dd HH:mm:ss");
         }
         else
         {
