@@ -246,11 +246,11 @@ public class callbacks : System.Web.UI.Page
         string datetimeValue = "";
         if (dstondagain)
         {
-            datetimeValue = datetimevalue.AddHours(-1.0).AddHours((double) - utctimediff).ToString("yyyy-MM-dd HH:mm:ss");
+            datetimeValue = datetimevalue.AddHours(-1.0).AddHours(-utctimediff).ToString("yyyy-MM-dd HH:mm:ss");
         }
         else
         {
-            datetimeValue = datetimevalue.AddHours((double) - utctimediff).ToString("yyyy-MM-dd HH:mm:ss");
+            datetimeValue = datetimevalue.AddHours(-utctimediff).ToString("yyyy-MM-dd HH:mm:ss");
         }
         return datetimeValue;
     }
@@ -323,11 +323,11 @@ public class callbacks : System.Web.UI.Page
         string datetimeValue = "";
         if (dstondagain)
         {
-            datetimeValue = datetimevalue.AddHours(1.0).AddHours((double)utctimediff).ToString("yyyy-MM-dd HH:mm:ss");
+            datetimeValue = datetimevalue.AddHours(1.0).AddHours(utctimediff).ToString("yyyy-MM-dd HH:mm:ss");
         }
         else
         {
-            datetimeValue = datetimevalue.AddHours((double)utctimediff).ToString("yyyy-MM-dd HH:mm:ss");
+            datetimeValue = datetimevalue.AddHours(utctimediff).ToString("yyyy-MM-dd HH:mm:ss");
         }
         return datetimeValue;
     }
