@@ -242,9 +242,9 @@ public class callbacks : System.Web.UI.Page
     {
         DateTime datetimevalue = System.DateTime.Parse(DTValue);
         float utctimediff = GetZipCodeUTC(zip);
-        bool dstondagain = IsDSTOn(GetDST(zip), GetDSTOn(), GetDSTOff());
+        bool OnDst = IsDSTOn(GetDST(zip), GetDSTOn(), GetDSTOff());
         string datetimeValue = "";
-        if (dstondagain)
+        if (OnDst)
         {
             datetimeValue = datetimevalue.AddHours(-1.0).AddHours(-utctimediff).ToString("yyyy-MM-dd HH:mm:ss");
         }
@@ -319,9 +319,9 @@ public class callbacks : System.Web.UI.Page
     {
         DateTime datetimevalue = System.DateTime.Parse(DTValue);
         float utctimediff = GetZipCodeUTC(zip);
-        bool dstondagain = IsDSTOn(GetDST(zip), GetDSTOn(), GetDSTOff());
+        bool OnDst = IsDSTOn(GetDST(zip), GetDSTOn(), GetDSTOff());
         string datetimeValue = "";
-        if (dstondagain)
+        if (OnDst)
         {
             datetimeValue = datetimevalue.AddHours(1.0).AddHours(utctimediff).ToString("yyyy-MM-dd HH:mm:ss");
         }
