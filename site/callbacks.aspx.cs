@@ -113,7 +113,6 @@ public class callbacks : System.Web.UI.Page
     {
         if (e.SortedColumns.Count > 0)
         {
-            Infragistics.Web.UI.GridControls.SortedColumnInfo ci = e.SortedColumns[0];
             DataTable dt = this.ViewState["tblCallBacks"] as DataTable;
             DataView dv = new DataView(dt);
             igDGCallBacks.DataSource = dv;
