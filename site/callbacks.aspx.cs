@@ -274,10 +274,10 @@ public class callbacks : System.Web.UI.Page
     {
         if ((DST == "Y"))
         {
-            int FieldForTodayDate;
-            FieldForTodayDate = int.Parse(System.DateTime.Today.ToString("MMdd"));
-            if ((DSTOn <= FieldForTodayDate) 
-                        && (DSTOff >= FieldForTodayDate))
+            int MDate;
+            MDate = int.Parse(System.DateTime.Today.ToString("MMdd"));
+            if ((DSTOn <= MDate) 
+                        && (DSTOff >= MDate))
             {
                 return true;
             }
