@@ -49,10 +49,7 @@ public class login : System.Web.UI.Page
     
     protected void Page_Load(object sender, EventArgs e) {
         if (!(Page.IsPostBack)) {
-            int FieldForTodayDate;
-
             LoadForm();
-            FieldForTodayDate = int.Parse(System.DateTime.Today.ToString("MMdd"));
             if (Request.QueryString["logout"] == "true")
             {
                 Session["UserId"] = null;
