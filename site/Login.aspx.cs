@@ -96,7 +96,7 @@ public class login : System.Web.UI.Page
         if (AuthenticateUser(txtUserName.Text, txtPassword.Text) == true) {
             bool isActive = IsUserActive(txtUserName.Text);
             if ((isActive == false)) {
-                System.Web.UI.ScriptManager.RegisterStartupScript(((System.Web.UI.Control)(this.btnLogin)), this.btnLogin.GetType(), "msg", "<script>alert(\'Your access has been disabled.  Please contact your manager.\');</script>", false);
+                System.Web.UI.ScriptManager.RegisterStartupScript(this.btnLogin, this.btnLogin.GetType(), "msg", "<script>alert(\'Your access has been disabled.  Please contact your manager.\');</script>", false);
             }
             else {
                 int groupID = GetUserGroupId(txtUserName.Text);
@@ -132,14 +132,14 @@ public class login : System.Web.UI.Page
                         Response.Redirect("Marcon.aspx");
                         break;
                     default:
-                        System.Web.UI.ScriptManager.RegisterStartupScript(((System.Web.UI.Control)(this.btnLogin)), this.btnLogin.GetType(), "msg", "<script>alert(\'Your login name does not allow you access to Marketer Console. Access to Marketer Console is limited to marketers and closers. If you need help, contact your manager or a system administrator.\');</script>", false);
+                        System.Web.UI.ScriptManager.RegisterStartupScript(this.btnLogin, this.btnLogin.GetType(), "msg", "<script>alert(\'Your login name does not allow you access to Marketer Console. Access to Marketer Console is limited to marketers and closers. If you need help, contact your manager or a system administrator.\');</script>", false);
                         break;
                 }
                 ;
             }
         }
         else {
-            System.Web.UI.ScriptManager.RegisterStartupScript(((System.Web.UI.Control)(this.btnLogin)), this.btnLogin.GetType(), "msg", "<script>alert(\'Login failed. Please retry or contact your manager or the system administrator for help.\');</script>", false);
+            System.Web.UI.ScriptManager.RegisterStartupScript(this.btnLogin, this.btnLogin.GetType(), "msg", "<script>alert(\'Login failed. Please retry or contact your manager or the system administrator for help.\');</script>", false);
         }
     }
 }
