@@ -135,7 +135,6 @@ public class login : System.Web.UI.Page
                         System.Web.UI.ScriptManager.RegisterStartupScript(this.btnLogin, this.btnLogin.GetType(), "msg", "<script>alert(\'Your login name does not allow you access to Marketer Console. Access to Marketer Console is limited to marketers and closers. If you need help, contact your manager or a system administrator.\');</script>", false);
                         break;
                 }
-                ;
             }
         }
         else {
