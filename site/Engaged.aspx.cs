@@ -1748,10 +1748,10 @@ public partial class Engaged : System.Web.UI.Page
         if (globalCore.dsglobal != null)
         {
             this.ViewState["tblCallBacks"] = globalCore.dsglobal.Tables["tblCallBacks"];
-            DataTable dtCallCenterOriginal = globalCore.dsglobal.Tables["tblCallBacks"];
-            DataTable dtCallCenter = globalCore.dsglobal.Tables["tblCallBacks"];
+            DataTable dtCallBacksOriginal = globalCore.dsglobal.Tables["tblCallBacks"];
+            DataTable dtCallBacks = globalCore.dsglobal.Tables["tblCallBacks"];
             List<DataRow> RowsToDelete = new List<DataRow>();
-            foreach (DataRow dr in dtCallCenterOriginal.Rows)
+            foreach (DataRow dr in dtCallBacksOriginal.Rows)
             {
                 DateTime Scheduledcontactdt = Convert.ToDateTime(GetDTimeUTCtoDTimebyZip(dr["CallbackDate"].ToString(), GetUserZip(Session["UserId"] == null ? "" : Session["UserId"].ToString())));
                 if (Scheduledcontactdt.Date.ToString("MM-dd-yyyy") != System.DateTime.Today.ToString("MM-dd-yyyy"))
@@ -1774,9 +1774,9 @@ public partial class Engaged : System.Web.UI.Page
             }
             foreach (DataRow dr in RowsToDelete)
             {
-                dtCallCenter.Rows.Remove(dr);
+                dtCallBacks.Rows.Remove(dr);
             }
-            this.ViewState["tblCallBacks"] = dtCallCenter;
+            this.ViewState["tblCallBacks"] = dtCallBacks;
             igDGCallBacks.DataSource = this.ViewState["tblCallBacks"];
 
             Sorting objSorting = igDGCallBacks.Behaviors.Sorting;
