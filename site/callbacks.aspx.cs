@@ -230,8 +230,8 @@ public class callbacks : System.Web.UI.Page
         {
             ViewState["tblCallBacks"] = globalCore.dsglobal.Tables["tblCallBacks"];
             igDGCallBacks.DataSource = ViewState["tblCallBacks"];
-            Infragistics.Web.UI.GridControls.Sorting Sorting1 = igDGCallBacks.Behaviors.Sorting;
-            Sorting1.SortedColumns.Add(igDGCallBacks.Columns["LeadTime"],Infragistics.Web.UI.SortDirection.Ascending);
+            Infragistics.Web.UI.GridControls.Sorting objSorting = igDGCallBacks.Behaviors.Sorting;
+            objSorting.SortedColumns.Add(igDGCallBacks.Columns["LeadTime"],Infragistics.Web.UI.SortDirection.Ascending);
             igDGCallBacks.DataBind();
             
         }
