@@ -266,7 +266,7 @@ namespace BrabeRel
 
         //Only works for call centers
         //GetCompany Method. Returns the company of the call center
-        public string GetCompany(string CallCenterId, out string ETime)
+        public string GetCompany(string CallCenterId, out string Company)
         {
             //Open SQL connection
             globalobj.retstring = dbcon.OpenConnection();
@@ -276,7 +276,7 @@ namespace BrabeRel
                 {
                     globalobj.sqlquery = "SELECT Company FROM dbo.CallCenters WHERE (CallCenterID = @CallCenterID)";
 
-                    ETime = "";
+                    Company = "";
 
                     dbcon.sqlCom = new SqlCommand(globalobj.sqlquery, dbcon.sqlCon);
                     dbcon.sqlCom.Parameters.AddWithValue("@CallCenterID", CallCenterId ?? "");
@@ -285,7 +285,7 @@ namespace BrabeRel
                     if (dbcon.sqlDr.Read())
                     {
                         //Get Company
-                        ETime = dbcon.sqlDr["Company"].ToString();
+                        Company = dbcon.sqlDr["Company"].ToString();
                     }
 
 
@@ -298,13 +298,13 @@ namespace BrabeRel
                 catch (Exception ex)
                 {
                     dbcon.CloseConnection();
-                    ETime = "";
+                    Company = "";
                     return ex.Message.ToString();
                 }
             }
             else
             {
-                ETime = "";
+                Company = "";
                 return globalobj.retstring;
             }
         }
