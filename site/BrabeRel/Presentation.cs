@@ -30,7 +30,7 @@ namespace BrabeRel
         //--------------------------------------------------------------------- 
         public string GetPresentationScript(int PresentationId, out string script)
         {
-            string sqlqurytrr;
+            string status;
             // The status from OpenConnection is held in globalobj.retstring, and later
             // CloseConnection overwrites it. The method returns whichever of the two ran last, or
             // the exception message.
@@ -56,14 +56,14 @@ namespace BrabeRel
                     }
                     dbcon.sqlDr.Close();
                     globalobj.retstring = dbcon.CloseConnection();
-                    sqlqurytrr = globalobj.retstring;
+                    status = globalobj.retstring;
                 }
 
                 catch (Exception ex)
                 {
                     dbcon.CloseConnection();
                     script = "";
-                    sqlqurytrr = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -71,7 +71,7 @@ namespace BrabeRel
                 script = "";
                 return globalobj.retstring;
             }
-            return sqlqurytrr;
+            return status;
         }
 
         //--------------------------------------------------------------------- 
@@ -79,7 +79,7 @@ namespace BrabeRel
         //--------------------------------------------------------------------- 
         public string GetPresentationTitle(int PresentationId, out string title)
         {
-            string sqlqurytrr;
+            string status;
             globalobj.retstring = dbcon.OpenConnection();
             if (globalobj.retstring == "Success")
             {
@@ -97,13 +97,13 @@ namespace BrabeRel
                     }
                     dbcon.sqlDr.Close();
                     globalobj.retstring = dbcon.CloseConnection();
-                    sqlqurytrr = globalobj.retstring;
+                    status = globalobj.retstring;
                 }
                 catch (Exception ex)
                 {
                     dbcon.CloseConnection();
                     title = "";
-                    sqlqurytrr = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -111,7 +111,7 @@ namespace BrabeRel
                 title = "";
                 return globalobj.retstring;
             }
-            return sqlqurytrr;
+            return status;
         }
         //--------------------------------------------------------------------- 
         // Get Campaign Id
@@ -119,7 +119,7 @@ namespace BrabeRel
         //Purpose:Get Campaign Id
         public string GetCampaignId(int PresentationId, out string CampaignId)
         {
-            string sqlqurytrr;
+            string status;
             globalobj.retstring = dbcon.OpenConnection();
             if (globalobj.retstring == "Success")
             {
@@ -137,13 +137,13 @@ namespace BrabeRel
                     }
                     dbcon.sqlDr.Close();
                     globalobj.retstring = dbcon.CloseConnection();
-                    sqlqurytrr = globalobj.retstring;
+                    status = globalobj.retstring;
                 }
                 catch (Exception ex)
                 {
                     dbcon.CloseConnection();
                     CampaignId = "";
-                    sqlqurytrr = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -151,7 +151,7 @@ namespace BrabeRel
                 CampaignId = "";
                 return globalobj.retstring;
             }
-            return sqlqurytrr;
+            return status;
 
         }
 
@@ -162,7 +162,7 @@ namespace BrabeRel
         /// </summary>
         public string CheckMarketerCanSell(int PresentationID, out bool CanSell)
         {
-            string strSqlquery;
+            string status;
 
             globalobj.retstring = dbcon.OpenConnection();
             if (globalobj.retstring == "Success")
@@ -182,14 +182,14 @@ namespace BrabeRel
                     }
                     dbcon.sqlDr.Close();
                     globalobj.retstring = dbcon.CloseConnection();
-                    strSqlquery = globalobj.retstring;
+                    status = globalobj.retstring;
 
                 }
                 catch (Exception ex)
                 {
                     dbcon.CloseConnection();
                     CanSell = false;
-                    strSqlquery = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -197,13 +197,13 @@ namespace BrabeRel
                 CanSell = false;
                 return globalobj.retstring;
             }
-            return strSqlquery;
+            return status;
         }
 
         //For Getting Reubuttal Script
         public string GetPresentationReubuttalScript(int PresentationId, out string script)
         {
-            string sqlqurytrr;
+            string status;
             globalobj.retstring = dbcon.OpenConnection();
             if (globalobj.retstring == "Success")
             {
@@ -221,7 +221,7 @@ namespace BrabeRel
                     }
                     dbcon.sqlDr.Close();
                     globalobj.retstring = dbcon.CloseConnection();
-                    sqlqurytrr = globalobj.retstring;
+                    status = globalobj.retstring;
 
                 }
 
@@ -229,7 +229,7 @@ namespace BrabeRel
                 {
                     dbcon.CloseConnection();
                     script = "";
-                    sqlqurytrr = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -237,12 +237,12 @@ namespace BrabeRel
                 script = "";
                 return globalobj.retstring;
             }
-            return sqlqurytrr;
+            return status;
         }
         //For Getting terms Script
         public string GetPresentationtermsScript(int PresentationId, out string script)
         {
-            string sqlqurytrr;
+            string status;
             globalobj.retstring = dbcon.OpenConnection();
             if (globalobj.retstring == "Success")
             {
@@ -260,7 +260,7 @@ namespace BrabeRel
                     }
                     dbcon.sqlDr.Close();
                     globalobj.retstring = dbcon.CloseConnection();
-                    sqlqurytrr = globalobj.retstring;
+                    status = globalobj.retstring;
 
                 }
 
@@ -268,7 +268,7 @@ namespace BrabeRel
                 {
                     dbcon.CloseConnection();
                     script = "";
-                    sqlqurytrr = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -276,12 +276,12 @@ namespace BrabeRel
                 script = "";
                 return globalobj.retstring;
             }
-            return sqlqurytrr;
+            return status;
         }
         //For Getting Closer Script
         public string GetPresentationCloserScript(int PresentationId, out string script)
         {
-            string sqlqurytrr;
+            string status;
             globalobj.retstring = dbcon.OpenConnection();
             if (globalobj.retstring == "Success")
             {
@@ -299,7 +299,7 @@ namespace BrabeRel
                     }
                     dbcon.sqlDr.Close();
                     globalobj.retstring = dbcon.CloseConnection();
-                    sqlqurytrr = globalobj.retstring;
+                    status = globalobj.retstring;
 
                 }
 
@@ -307,7 +307,7 @@ namespace BrabeRel
                 {
                     dbcon.CloseConnection();
                     script = "";
-                    sqlqurytrr = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -315,7 +315,7 @@ namespace BrabeRel
                 script = "";
                 return globalobj.retstring;
             }
-            return sqlqurytrr;
+            return status;
         }
 
         //--------------------------------------------------------------------- 
@@ -323,7 +323,7 @@ namespace BrabeRel
         //--------------------------------------------------------------------- 
         public string GetSurveyWeblink(int PresentationId, out string weblink, out string weblinklabel, out string passLeadID)
         {
-            string sqlqurytrr;
+            string status;
             globalobj.retstring = dbcon.OpenConnection();
             if (globalobj.retstring == "Success")
             {
@@ -345,7 +345,7 @@ namespace BrabeRel
                     }
                     dbcon.sqlDr.Close();
                     globalobj.retstring = dbcon.CloseConnection();
-                    sqlqurytrr = globalobj.retstring;
+                    status = globalobj.retstring;
                 }
                 catch (Exception ex)
                 {
@@ -353,7 +353,7 @@ namespace BrabeRel
                     weblink = "";
                     weblinklabel = "";
                     passLeadID = "";
-                    sqlqurytrr = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -363,7 +363,7 @@ namespace BrabeRel
                 passLeadID = "";
                 return globalobj.retstring;
             }
-            return sqlqurytrr;
+            return status;
         }
         #endregion
 
