@@ -29,7 +29,7 @@ namespace BrabeRel
         //--------------------------------------------------------------------- 
         public string SelectReasonCategories(out DataTable resultdt)
         {
-            string sqlqurytrr;
+            string status;
             globalobj.retstring = dbcon.OpenConnection();
             if (globalobj.retstring == "Success")
             {
@@ -45,7 +45,7 @@ namespace BrabeRel
                     // CloseConnection below then closes it.
                     dbcon.sqlDa.Fill(resultdt);
                     globalobj.retstring = dbcon.CloseConnection();
-                    sqlqurytrr = globalobj.retstring;
+                    status = globalobj.retstring;
                 }
                 catch (Exception ex)
                 {
@@ -53,7 +53,7 @@ namespace BrabeRel
                     // On an exception resultdt is null, not an empty table, so callers must check
                     // for null. On success with no matches the table is empty.
                     resultdt = null;
-                    sqlqurytrr = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -61,7 +61,7 @@ namespace BrabeRel
                 resultdt = null;
                 return globalobj.retstring;
             }
-            return sqlqurytrr;
+            return status;
         }
 
         //--------------------------------------------------------------------- 
@@ -69,7 +69,7 @@ namespace BrabeRel
         //--------------------------------------------------------------------- 
         public string SelectReasons(int CategoryId, out DataTable resultdt)
         {
-            string sqlqurytrr;
+            string status;
             globalobj.retstring = dbcon.OpenConnection();
             if (globalobj.retstring == "Success")
             {
@@ -81,14 +81,14 @@ namespace BrabeRel
                     dbcon.sqlDa = new SqlDataAdapter(globalobj.sqlquery, dbcon.sqlCon);
                     dbcon.sqlDa.Fill(resultdt);
                     globalobj.retstring = dbcon.CloseConnection();
-                    sqlqurytrr = globalobj.retstring;
+                    status = globalobj.retstring;
 
                 }
                 catch (Exception ex)
                 {
                     dbcon.CloseConnection();
                     resultdt = null;
-                    sqlqurytrr = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -96,7 +96,7 @@ namespace BrabeRel
                 resultdt = null;
                 return globalobj.retstring;
             }
-            return sqlqurytrr;
+            return status;
         }
 
 
@@ -105,7 +105,7 @@ namespace BrabeRel
         //--------------------------------------------------------------------- 
         public string GetReason(int ReasonId, out string ReasonTitle)
         {
-            string sqlqurytrr;
+            string status;
             globalobj.retstring = dbcon.OpenConnection();
             if (globalobj.retstring == "Success")
             {
@@ -124,14 +124,14 @@ namespace BrabeRel
                     }
                     dbcon.sqlDr.Close();
                     globalobj.retstring = dbcon.CloseConnection();
-                    sqlqurytrr = globalobj.retstring;
+                    status = globalobj.retstring;
 
                 }
                 catch (Exception ex)
                 {
                     dbcon.CloseConnection();
                     ReasonTitle = null;
-                    sqlqurytrr = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -139,14 +139,14 @@ namespace BrabeRel
                 ReasonTitle = null;
                 return globalobj.retstring;
             }
-            return sqlqurytrr;
+            return status;
         }
         //--------------------------------------------------------------------- 
         // Get Reason from SQL database based on Reason 
         //--------------------------------------------------------------------- 
         public string GetReasonId(string Reason, out int ReasonId)
         {
-            string sqlqurytrr;
+            string status;
             globalobj.retstring = dbcon.OpenConnection();
             if (globalobj.retstring == "Success")
             {
@@ -168,14 +168,14 @@ namespace BrabeRel
                     }
                     dbcon.sqlDr.Close();
                     globalobj.retstring = dbcon.CloseConnection();
-                    sqlqurytrr = globalobj.retstring;
+                    status = globalobj.retstring;
 
                 }
                 catch (Exception ex)
                 {
                     dbcon.CloseConnection();
                     ReasonId = 0;
-                    sqlqurytrr = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -183,14 +183,14 @@ namespace BrabeRel
                 ReasonId = 0;
                 return globalobj.retstring;
             }
-            return sqlqurytrr;
+            return status;
         }
         //-------------------------------------------------------------------------------------
         // Get Consider Contact from RReasonsTbl from SQL database based on Reason Id
         //-------------------------------------------------------------------------------------
         public string ISConsiderContactByReasonID(int ReasonId, out bool ISConsdierContact)
         {
-            string sqlqurytrr;
+            string status;
             globalobj.retstring = dbcon.OpenConnection();
             if (globalobj.retstring == "Success")
             {
@@ -208,14 +208,14 @@ namespace BrabeRel
                     }
                     dbcon.sqlDr.Close();
                     globalobj.retstring = dbcon.CloseConnection();
-                    sqlqurytrr = globalobj.retstring;
+                    status = globalobj.retstring;
 
                 }
                 catch (Exception ex)
                 {
                     dbcon.CloseConnection();
                     ISConsdierContact = false;
-                    sqlqurytrr = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -223,14 +223,14 @@ namespace BrabeRel
                 ISConsdierContact = false;
                 return globalobj.retstring;
             }
-            return sqlqurytrr;
+            return status;
         }
         //---------------------------------------------------------------------------------------
         // Get Disposition Label from SQL database based on Disposition Id
         //---------------------------------------------------------------------------------------
         public string GetDispositionLabel(int DispositionId, out string DispositionLabel)
         {
-            string sqlqurytrr;
+            string status;
             globalobj.retstring = dbcon.OpenConnection();
             if (globalobj.retstring == "Success")
             {
@@ -247,14 +247,14 @@ namespace BrabeRel
                     }
                     dbcon.sqlDr.Close();
                     globalobj.retstring = dbcon.CloseConnection();
-                    sqlqurytrr = globalobj.retstring;
+                    status = globalobj.retstring;
 
                 }
                 catch (Exception ex)
                 {
                     dbcon.CloseConnection();
                     DispositionLabel = null;
-                    sqlqurytrr = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -262,7 +262,7 @@ namespace BrabeRel
                 DispositionLabel = null;
                 return globalobj.retstring;
             }
-            return sqlqurytrr;
+            return status;
         }
 
         //--------------------------------------------------------------------- 
@@ -270,7 +270,7 @@ namespace BrabeRel
         //--------------------------------------------------------------------- 
         public string GetDispositionId(string Disposition, out int DispositionId)
         {
-            string sqlqurytrr;
+            string status;
             globalobj.retstring = dbcon.OpenConnection();
             if (globalobj.retstring == "Success")
             {
@@ -289,14 +289,14 @@ namespace BrabeRel
                     }
                     dbcon.sqlDr.Close();
                     globalobj.retstring = dbcon.CloseConnection();
-                    sqlqurytrr = globalobj.retstring;
+                    status = globalobj.retstring;
 
                 }
                 catch (Exception ex)
                 {
                     dbcon.CloseConnection();
                     DispositionId = 0;
-                    sqlqurytrr = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -304,7 +304,7 @@ namespace BrabeRel
                 DispositionId = 0;
                 return globalobj.retstring;
             }
-            return sqlqurytrr;
+            return status;
         }
 
         //--------------------------------------------------------------------- 
@@ -312,7 +312,7 @@ namespace BrabeRel
         //--------------------------------------------------------------------- 
         public string GetTotalOps(int ReasonID, string UserID, out int TOps)
         {
-            string sqlqurytrr;
+            string status;
             globalobj.retstring = dbcon.OpenConnection();
             if (globalobj.retstring == "Success")
             {
@@ -333,14 +333,14 @@ namespace BrabeRel
                     }
                     dbcon.sqlDr.Close();
                     globalobj.retstring = dbcon.CloseConnection();
-                    sqlqurytrr = globalobj.retstring;
+                    status = globalobj.retstring;
 
                 }
                 catch (Exception ex)
                 {
                     dbcon.CloseConnection();
                     TOps = 0;
-                    sqlqurytrr = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -348,14 +348,14 @@ namespace BrabeRel
                 TOps = 0;
                 return globalobj.retstring;
             }
-            return sqlqurytrr;
+            return status;
         }
         //--------------------------------------------------------------------- 
         // Get Total Percentage of Ops for call made by user with specific Reason Id
         //--------------------------------------------------------------------- 
         public string GetTotalOpsPercent(int ReasonID, string UserID, out float TOpsPercent)
         {
-            string sqlqurytrr;
+            string status;
             globalobj.retstring = dbcon.OpenConnection();
             if (globalobj.retstring == "Success")
             {
@@ -382,14 +382,14 @@ namespace BrabeRel
                     }
                     dbcon.sqlDr.Close();
                     globalobj.retstring = dbcon.CloseConnection();
-                    sqlqurytrr = globalobj.retstring;
+                    status = globalobj.retstring;
 
                 }
                 catch (Exception ex)
                 {
                     dbcon.CloseConnection();
                     TOpsPercent = 0;
-                    sqlqurytrr = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -397,7 +397,7 @@ namespace BrabeRel
                 TOpsPercent = 0;
                 return globalobj.retstring;
             }
-            return sqlqurytrr;
+            return status;
         }
 
 
@@ -406,7 +406,7 @@ namespace BrabeRel
         //--------------------------------------------------------------------- 
         public string GetTotalOpsForCloser(int ReasonID, string UserID, out int TOps)
         {
-            string sqlqurytrr;
+            string status;
             globalobj.retstring = dbcon.OpenConnection();
             if (globalobj.retstring == "Success")
             {
@@ -426,14 +426,14 @@ namespace BrabeRel
                     }
                     dbcon.sqlDr.Close();
                     globalobj.retstring = dbcon.CloseConnection();
-                    sqlqurytrr = globalobj.retstring;
+                    status = globalobj.retstring;
 
                 }
                 catch (Exception ex)
                 {
                     dbcon.CloseConnection();
                     TOps = 0;
-                    sqlqurytrr = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -441,14 +441,14 @@ namespace BrabeRel
                 TOps = 0;
                 return globalobj.retstring;
             }
-            return sqlqurytrr;
+            return status;
         }
         //-----------------------------------------------------------------------------
         // Get Total Percentage of Ops for call made by closer with specific Reason Id
         //-----------------------------------------------------------------------------
         public string GetTotalOpsPercentForCloser(int ReasonID, string UserID, out float TOpsPercent)
         {
-            string sqlqurytrr;
+            string status;
             globalobj.retstring = dbcon.OpenConnection();
             if (globalobj.retstring == "Success")
             {
@@ -471,14 +471,14 @@ namespace BrabeRel
                     }
                     dbcon.sqlDr.Close();
                     globalobj.retstring = dbcon.CloseConnection();
-                    sqlqurytrr = globalobj.retstring;
+                    status = globalobj.retstring;
 
                 }
                 catch (Exception ex)
                 {
                     dbcon.CloseConnection();
                     TOpsPercent = 0;
-                    sqlqurytrr = ex.Message.ToString();
+                    status = ex.Message.ToString();
                 }
             }
             else
@@ -486,7 +486,7 @@ namespace BrabeRel
                 TOpsPercent = 0;
                 return globalobj.retstring;
             }
-            return sqlqurytrr;
+            return status;
         }
         #endregion
     }
