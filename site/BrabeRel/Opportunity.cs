@@ -822,8 +822,7 @@ namespace BrabeRel
                 {
                     ID = 0;
 
-                    SqlCommand com = new SqlCommand();
-                    com = new SqlCommand("sp_GetNextId", dbcon.sqlCon);
+                    SqlCommand com = new SqlCommand("sp_GetNextId", dbcon.sqlCon);
                     com.CommandType = CommandType.StoredProcedure;
                     com.Parameters.Add(new SqlParameter("@Code", "CRMTransID"));
 
