@@ -1363,7 +1363,7 @@ namespace BrabeRel
                     // even when it is unused, which SQL Server accepts.
                     if (CallBackDate!="")
                     {
-                        globalobj.sqlquery = globalobj.sqlquery.ToString() + "AND (convert(varchar,OpportunityTbl.CallbackOn, 103) = @CallBackDate)";
+                        globalobj.sqlquery = globalobj.sqlquery + "AND (convert(varchar,OpportunityTbl.CallbackOn, 103) = @CallBackDate)";
                     }
                     dbcon.sqlDa = new SqlDataAdapter(globalobj.sqlquery, dbcon.sqlCon);
                     AddParameter(dbcon.sqlDa.SelectCommand, "@UserId", UserId);
