@@ -95,7 +95,7 @@ namespace BrabeRel
             try
             {
                 resulthash = new Hashtable();
-                // Closer and Marketer are aliased after *, so the names must resolve to the ISNULL
+                // Closer and Marketer are aliased after *, so the reads below must get the ISNULL
                 // versions, or a null column from the other table may be read instead.
                 globalobj.sqlquery = "SELECT *,FirstName + ' ' + LastName as Name,Isnull(dbo.OpportunityTbl.Closer,'') as Closer,Isnull(dbo.OpportunityTbl.UserID,'') as Marketer, dbo.GetTZ_LeadZone(" + LeadId + ") AS LeadZone, dbo.GetTZ_LeadTimeWDST(GETUTCDate(), " + LeadId + ") AS LeadTime FROM dbo.LeadTbl inner join dbo.OpportunityTbl ON dbo.LeadTbl.LeadID = dbo.OpportunityTbl.LeadID WHERE (dbo.LeadTbl.LeadID = " + LeadId + ")";
                 dbcon.sqlCom = new SqlCommand(globalobj.sqlquery, dbcon.sqlCon);
