@@ -138,10 +138,9 @@ public class SendEmail
             }
             return MailResult;
         }
-        catch (Exception ex)
+        catch (Exception)
         {
             dbcon.CloseConnection();
-            ex.ToString();
             // The exception details are thrown away. Callers see only this fixed text and
             // intResult set to -1.
             MailResult = "Mail Unsuccessful : " ;
