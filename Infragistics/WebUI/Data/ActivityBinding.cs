@@ -68,11 +68,9 @@ namespace Infragistics.WebUI.Data
         /// </summary>
 		protected internal override object CreateInstance()
 		{						
-			Activity activity;
 			// The new Activity is tied to this binding's WebScheduleInfo. The instance has no data
 			// key until SetDataKeyProperty is called on it.
-			activity = new Activity (this.WebScheduleInfo);
-			return activity;
+			return new Activity (this.WebScheduleInfo);
 		}
 
 		/// <summary>

@@ -43,12 +43,10 @@ namespace Infragistics.WebUI.Data
         /// </summary>
 		protected internal override object CreateInstance()
 		{						
-			Appointment appointment;
 			// The new Appointment is tied to this binding's WebScheduleInfo. It replaces the
 			// Activity that the base class would create, so rows bound through this class yield
 			// appointments.
-			appointment = new Appointment (this.WebScheduleInfo);
-			return appointment;
+			return new Appointment (this.WebScheduleInfo);
 		}
 		/// <summary>
 		/// Sets the data key propert of the object passed in to the value passed in.
