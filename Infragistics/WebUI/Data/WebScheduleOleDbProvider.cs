@@ -24,8 +24,7 @@ namespace Infragistics.WebUI.Data {
             string version = "20131".Substring(0, 4);
             string volume = "20131".Substring(4, 1);
 
-            string installPath = string.Format(@"C:\Program Files\Infragistics\NetAdvantage {0} Volume {1} CLR 3.5\ASP.NET\Samples\Data\", version, volume);
-            return installPath;
+            return string.Format(@"C:\Program Files\Infragistics\NetAdvantage {0} Volume {1} CLR 3.5\ASP.NET\Samples\Data\", version, volume);
         }
 
 		/// <summary>
