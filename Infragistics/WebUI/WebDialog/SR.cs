@@ -21,9 +21,7 @@ namespace Infragistics.WebUI.WebDialog
 			
 			// Strings come from the schedule assembly's resource bundle, even though this class
 			// sits in the dialog namespace.
-			string bundleName = "Infragistics.WebUI.WebSchedule.Strings";
-			
-			this.resources = new ResourceManager(bundleName, GetType().Assembly);
+			this.resources = new ResourceManager("Infragistics.WebUI.WebSchedule.Strings", GetType().Assembly);
 		}
 
 		private static SR GetLoader() 
