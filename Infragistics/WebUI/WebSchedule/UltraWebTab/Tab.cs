@@ -482,12 +482,12 @@ namespace Infragistics.WebUI.WebSchedule.UltraWebTab
 		{
 			get
 			{
-                // Zero is the default stored value and is cast to OverflowType when read.
-                return (OverflowType)StyleHelper.GetProp( this.ViewState, ScrollableID, 0 );
+                // NotSet (zero) is the default stored value and is cast to OverflowType when read.
+                return (OverflowType)StyleHelper.GetProp( this.ViewState, ScrollableID, (int)OverflowType.NotSet );
 			}
 			set
 			{
-				StyleHelper.SetProp( this.ViewState, ScrollableID, (int)value, 0 );
+				StyleHelper.SetProp( this.ViewState, ScrollableID, (int)value, (int)OverflowType.NotSet );
 			}
 		}
 		#endregion
