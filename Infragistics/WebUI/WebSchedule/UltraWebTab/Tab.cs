@@ -536,29 +536,29 @@ namespace Infragistics.WebUI.WebSchedule.UltraWebTab
 			return this.FindControlRecursive( this.contentPane, id );
 		}
 
-        private Control FindControlRecursive( Control cc, string id )
+        private Control FindControlRecursive( Control parent, string id )
 		{
-			if ( cc == null || cc.HasControls() == false )
+			if ( parent == null || parent.HasControls() == false )
 				return null;
-			Control c, cx;
+			Control found, nested;
 
-			foreach ( Control child in cc.Controls )
+			foreach ( Control child in parent.Controls )
 			{
 				// A match is accepted when the id equals the found control's ID, ignoring case, or
 				// ends with ':' or '$' followed by that ID. A naming-container path such as
 				// "x$btn" therefore matches a control whose ID is "btn".
-				c = child.FindControl( id );
-				if ( c != null )
+				found = child.FindControl( id );
+				if ( found != null )
 				{
 					id = id.ToLower( CultureInfo.InvariantCulture );
-					string cID = c.ID.ToLower( CultureInfo.InvariantCulture );
-					if ( id.Equals( cID ) || id.EndsWith( ":" + cID ) || id.EndsWith( "$" + cID ) )
-						return c;
+					string foundID = found.ID.ToLower( CultureInfo.InvariantCulture );
+					if ( id.Equals( foundID ) || id.EndsWith( ":" + foundID ) || id.EndsWith( "$" + foundID ) )
+						return found;
 				}
 				// The search is depth-first, so the first match in child order is returned.
-				cx = FindControlRecursive( child, id );
-				if ( cx != null )
-					return cx;
+				nested = FindControlRecursive( child, id );
+				if ( nested != null )
+					return nested;
 			}
 			return null;
 		}
