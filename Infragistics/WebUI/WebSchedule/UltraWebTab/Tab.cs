@@ -683,7 +683,7 @@ namespace Infragistics.WebUI.WebSchedule.UltraWebTab
 				return;
 
 			// save off the current URL so we can compare it to the saved state
-			string s1 = this.ViewState[UserControl_Url] as string;
+			string oldUrl = this.ViewState[UserControl_Url] as string;
 
 			base.LoadViewState( savedState );
 			object[] state = (object[])savedState;
@@ -698,19 +698,19 @@ namespace Infragistics.WebUI.WebSchedule.UltraWebTab
 			if ( state.Length > 5 && state[5] != null )
 				this.ContentPane.LoadState(state[5]);
 
-			string s2 = this.ViewState[UserControl_Url] as string;
+			string savedUrl = this.ViewState[UserControl_Url] as string;
 
 			// A null value means the saved state held no user control URL, so there is nothing to
 			// compare and no rebuild is flagged.
-			if ( s2 == null )
+			if ( savedUrl == null )
 				return; // nothing to compare to
 
-			if ( s1 == null )
-				s1 = string.Empty;
+			if ( oldUrl == null )
+				oldUrl = string.Empty;
 
 			// The saved URL is compared with the URL held before loading, ignoring case. Only a
 			// real change flags the pane to be rebuilt.
-			if ( s2.ToLower( CultureInfo.InvariantCulture ).Equals( s1.ToLower( CultureInfo.InvariantCulture ) ) )
+			if ( savedUrl.ToLower( CultureInfo.InvariantCulture ).Equals( oldUrl.ToLower( CultureInfo.InvariantCulture ) ) )
 				return; // nothing changed
 
 			this.templateModified = true;
