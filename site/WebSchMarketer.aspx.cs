@@ -73,8 +73,8 @@ public partial class WebSchMarketer : System.Web.UI.Page
         row[4] = allDayEvent;
         row[5] = location;
         row[6] = appDescription;
-        // Status, ShowTimeAs and Importance are set to 1 and reminders are off for every
-        // appointment loaded here.
+        // Every appointment loaded here is confirmed, shown as busy, of medium importance, and
+        // has reminders off.
         row[7] = (int)ActivityStatus.Confirmed;
         row[8] = false;
         row[9] = (int)ActivityShowTimeAs.Busy;
